@@ -1,0 +1,9 @@
+using System;
+
+namespace RaltaRen
+{
+    public interface ICuiProertyEditor
+    {
+        object getImageName(IServiceProvider provider);
+    }
+}

@@ -1,0 +1,8 @@
+namespace RaltaRen
+{
+    public interface ICuiInformation
+    {
+        string Information { get; }
+        string InfoTitle { get; }
+    }
+}
