@@ -193,7 +193,7 @@ namespace RaltaRen
         /// <summary>
         /// 写
         /// </summary> 
-        public override CuiObject.FilerStatus write(CuiWriteFiler filer)
+        public override FilerStatus write(CuiWriteFiler filer)
         {
             Node node = filer.createAndAddNode("WSQuickAccessToolbarReference", false); //<WSQuickAccessToolbarReference>
             if(MenuGroup != null)
@@ -231,7 +231,7 @@ namespace RaltaRen
         /// <summary>
         /// 读
         /// </summary>
-        public override CuiObject.FilerStatus read(CuiReadFiler filer, ConvertContext cc)
+        public override FilerStatus read(CuiReadFiler filer, ConvertContext cc)
         {
             FilerStatus fs = FilerStatus.kOk;
             if((fs = base.read(filer, cc)) != FilerStatus.kOk)
@@ -254,7 +254,7 @@ namespace RaltaRen
                 if(child.Name == "ModifiedRev")
                 {
                     mModifiedRev = new ModifiedRev(Database); //<ModifiedRev>
-                    if((fs = mModifiedRev.read(filer, cc)) != CuiObject.FilerStatus.kOk)
+                    if((fs = mModifiedRev.read(filer, cc)) != FilerStatus.kOk)
                     {
                         return fs;
                     }

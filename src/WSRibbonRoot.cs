@@ -442,7 +442,7 @@ namespace RaltaRen
                 if(child.Name == "ModifiedRev")
                 {
                     mModifiedRev = new ModifiedRev(Database);
-                    if((fs = mModifiedRev.read(filer, cc)) != CuiObject.FilerStatus.kOk)
+                    if((fs = mModifiedRev.read(filer, cc)) != FilerStatus.kOk)
                     {
                         return fs;
                     }

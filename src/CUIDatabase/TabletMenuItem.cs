@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using EvnoTec.Customization.ComponentModel;
-using EvnoTec.Customization.UI;
-using RaltaRen.Command;
 
 namespace RaltaRen
 {

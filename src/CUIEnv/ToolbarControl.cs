@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using ZwUtils.CUI;
 using ZwXML;
 
 namespace RaltaRen

@@ -5,7 +5,6 @@ using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Globalization;
-using ZwUtils.CUI;
 using ZwXML;
 
 

@@ -166,7 +166,7 @@ namespace RaltaRen
             }
         }
 
-        public virtual void ChangeModifiedRev(bool userRev)
+        public virtual void ChangeModifiedRev(bool userRev = true)
         {
             mModified = userRev;
             if (this.ModifiedRev == null && this.Database != null)
@@ -185,7 +185,7 @@ namespace RaltaRen
             }
         }
 
-        public virtual void ChangeSubNodesModifiedRev(bool userRev)
+        public virtual void ChangeSubNodesModifiedRev(bool userRev = true)
         {
             mModified = true;
         }
@@ -983,7 +983,7 @@ namespace RaltaRen
             mCurNode = mCurNode.OwnerNode;
             return mCurNode;
         }
-        public ZwXML.Node seekChild(int childNumb)
+        public ZwXML.Node seekChild(int childNumb = 1)
         {
             if (mCurNode == null)
             {

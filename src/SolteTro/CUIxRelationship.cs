@@ -12,18 +12,18 @@ namespace RaltaRen
 		public string			mAcadUID;
 		public string			mAcadSmallImage;
 		public string			mAcadLargeImage;
-		public string			mCyvovelUID;
-		public string			mCyvovelSmallImage;
-		public string			mCyvovelLargeImage;
+		public string			mZcadUID;
+		public string			mZcadSmallImage;
+		public string			mZcadLargeImage;
 
 		public ConvertData(string strAcadUID, string strAcadSmallImage, string strAcadLargeImage, string strCyvovelUID, string strCyvovelSmallImage, string strCyvovelLargeImage)
 		{
 			mAcadUID				= strAcadUID;
 			mAcadSmallImage		= strAcadSmallImage;
 			mAcadLargeImage		= strAcadLargeImage;
-			mCyvovelUID				= strCyvovelUID;
-			mCyvovelSmallImage		= strCyvovelSmallImage;
-			mCyvovelLargeImage		= strCyvovelLargeImage;
+			mZcadUID				= strCyvovelUID;
+			mZcadSmallImage		= strCyvovelSmallImage;
+			mZcadLargeImage		= strCyvovelLargeImage;
 		}
 	}
 

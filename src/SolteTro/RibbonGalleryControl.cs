@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 namespace RaltaRen
 {
-	using Properties;
     [TypeConverter(typeof(PropertySorter))]
 
     public class RibbonGalleryControl : RibbonControl, ICuiControl, ICuiData, ICuiRibbonPanelSourceChildren,

@@ -7,7 +7,6 @@ using System.ComponentModel;
 
 namespace RaltaRen
 {
-	using Properties;
     public class RibbonRowPanel: ItemCuiObject, ICuiRibbonPanelSourceChildren, ICuiTreeNode, ICuiData, ICuiPanelPreview
     {
 
@@ -352,7 +351,7 @@ namespace RaltaRen
         {
             if (mRibbonRows != null)
             {
-                foreach (var child in mRibbonRows)
+                foreach (CuiObject child in mRibbonRows)
                 {
                     if (child!=null)
                     {
@@ -400,7 +399,7 @@ namespace RaltaRen
             }
             if (mRibbonRows != null)
             {
-                foreach (var child in mRibbonRows)
+                foreach (CuiObject child in mRibbonRows)
                 {
                     if (child!=null)
                     {
@@ -436,7 +435,7 @@ namespace RaltaRen
                 if (rpnl.mRibbonRows != null && bCopySubNode)
                 {
                     this.mRibbonRows = new CuiObjectContainer();
-                    foreach (var child in rpnl.mRibbonRows)
+                    foreach (CuiObject child in rpnl.mRibbonRows)
                     {
                         if (child!=null)
                         {
@@ -472,7 +471,7 @@ namespace RaltaRen
                 if (rpnl.mRibbonRows != null)
                 {
                     this.mRibbonRows = new CuiObjectContainer();
-                    foreach (var child in rpnl.mRibbonRows)
+                    foreach (CuiObject child in rpnl.mRibbonRows)
                     {
                         if (child != null)
                         {

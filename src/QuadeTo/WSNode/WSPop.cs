@@ -101,7 +101,7 @@ namespace RaltaRen
 			if (mModifiedRev != null) { mModifiedRev.write(filer); }
 
 			filer.seekOwner();
-			return ZwXML.FilerStatus.kOk;
+			return FilerStatus.kOk;
 		}
 
 		public override CuiObject clone(Database db)

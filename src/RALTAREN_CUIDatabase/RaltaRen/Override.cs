@@ -5,7 +5,6 @@ using ZwXML;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
-using ControlDB_NS;
 
 namespace RaltaRen
 {

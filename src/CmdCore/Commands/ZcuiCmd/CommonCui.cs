@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ZwSoft.ZwCAD.DatabaseServices;
 using System.Windows.Forms;
 using System.ComponentModel;
-using ZwSoft.ZwCAD.Windows;
-using ZwSoft.ZwCAD.Interop.Common;
-using ZwSoft.ZwCAD.Internal;
 
 namespace RaltaRen
 {
@@ -38,7 +34,7 @@ namespace RaltaRen
             set{mbUseVirtual=value;}
         }
 
-        public KeyCombo(global::ZwSoft.ZwCAD.DatabaseServices.Database db)
+        public KeyCombo(Database db)
             : base(db)
         {
             mName = "KeyCombo";
@@ -100,7 +96,7 @@ namespace RaltaRen
             return true;
         }
 
-        public override CuiObject clone(ZwSoft.ZwCAD.DatabaseServices.Database db)
+        public override CuiObject clone(Database db)
         {
             KeyCombo newKeycombo = new KeyCombo(db);
             newKeycombo.copyFrom(this); 
@@ -123,7 +119,7 @@ namespace RaltaRen
             return false;
         }
 
-        public override CuiObject wclone(global::ZwSoft.ZwCAD.DatabaseServices.Database db)
+        public override CuiObject wclone(Database db)
         {
             KeyCombo kycombo = new KeyCombo(db);
             kycombo.wcopyFrom(this);
@@ -204,7 +200,7 @@ namespace RaltaRen
             }
         }
 
-        public Accelerator(global::ZwSoft.ZwCAD.DatabaseServices.Database db)
+        public Accelerator(Database db)
             : base(db)
         {
             mName = "Accelerator";
@@ -282,7 +278,7 @@ namespace RaltaRen
             return true;
         }
 
-        public override CuiObject clone(ZwSoft.ZwCAD.DatabaseServices.Database db)
+        public override CuiObject clone(Database db)
         {
             Accelerator newCc = new Accelerator(db);
             newCc.copyFrom(this,true);//拷贝内容，true
@@ -305,7 +301,7 @@ namespace RaltaRen
             return false;
         }
 
-        public override CuiObject wclone(global::ZwSoft.ZwCAD.DatabaseServices.Database db)
+        public override CuiObject wclone(Database db)
         {
             Accelerator accl = new Accelerator(db);
             accl.wcopyFrom(this);

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Text;
-using EvnoTec.Customization.ComponentModel;
-using EvnoTec.Customization.UI;
-using RaltaRen.Command;
 
 
 namespace RaltaRen

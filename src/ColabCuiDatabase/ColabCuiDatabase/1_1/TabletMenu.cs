@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
-using EvnoTec.Customization.ComponentModel;
-using EvnoTec.Customization.UI;
-using RaltaRen.Command;
 
 namespace RaltaRen
 {

@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ZwXML;
-using EvnoTec.CustomUI.ZwAttribute;
 namespace RaltaRen
 {
     [TypeConverter(typeof(PropertySorter))]

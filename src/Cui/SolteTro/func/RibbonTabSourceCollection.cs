@@ -5,8 +5,6 @@ namespace RaltaRen
     using System.ComponentModel;
 
     using ZwXML;
-    using RaltaRen.Converter;
-    using RaltaRen.Filer;
 
     public class RibbonTabSourceCollection : CuiObject, ICuiTreeNode, ICuiData, ICuiInformation
     {
@@ -525,7 +523,7 @@ namespace RaltaRen
             setData(DbResourceUtil.GetString("ID_MENU0054"));
         }
 
-        public override FilerStatus read(Filer.CuiReadFiler filer, Converter.ConvertContext cc)
+        public override FilerStatus read(CuiReadFiler filer, ConvertContext cc)
         {
             FilerStatus retStatus = FilerStatus.kOk;
 
@@ -552,7 +550,7 @@ namespace RaltaRen
             return filer.Status;
         }
 
-        public override FilerStatus write(Filer.CuiWriteFiler filer)
+        public override FilerStatus write(CuiWriteFiler filer)
         {
             Node curNode = filer.createAndAddNode("RibbonTabSelectors", false);
             filer.CurrentNode = curNode; // current node is 'RibbonTabSelectors'

@@ -366,7 +366,7 @@ namespace RaltaRen
 
             if (mWSRibbonPanelSourceReferences != null)
             {
-                foreach (var c in mWSRibbonPanelSourceReferences)
+                foreach (CuiObject c in mWSRibbonPanelSourceReferences)
                 {
                     if (c != null)
                     {
@@ -382,7 +382,7 @@ namespace RaltaRen
         {
             if (mWSRibbonPanelSourceReferences != null)
             {
-                foreach (var c in mWSRibbonPanelSourceReferences)
+                foreach (CuiObject c in mWSRibbonPanelSourceReferences)
                 {
                     if (c != null)
                     {
@@ -494,7 +494,7 @@ namespace RaltaRen
             if (ribbonTabRef.mWSRibbonPanelSourceReferences != null & bCopySubNode)
             {
                 this.mWSRibbonPanelSourceReferences = new CuiObjectContainer();
-                foreach (var c in ribbonTabRef.mWSRibbonPanelSourceReferences)
+                foreach (CuiObject c in ribbonTabRef.mWSRibbonPanelSourceReferences)
                 {
                     CuiObject tmp = null;
                     if (c != null)
@@ -551,7 +551,7 @@ namespace RaltaRen
             if (ribbonTabRef.mWSRibbonPanelSourceReferences != null)
             {
                 this.mWSRibbonPanelSourceReferences = new CuiObjectContainer();
-                foreach (var c in ribbonTabRef.mWSRibbonPanelSourceReferences)
+                foreach (CuiObject c in ribbonTabRef.mWSRibbonPanelSourceReferences)
                 {
                     CuiObject tmp = null;
                     if (c != null)

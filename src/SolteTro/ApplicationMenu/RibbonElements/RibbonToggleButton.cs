@@ -6,7 +6,7 @@ using System.ComponentModel;
 namespace RaltaRen
 {
     [TypeConverter(typeof(PropertySorter))]
-    public class RibbonToggleButton : CommandItemCuiObject, ICuiControl
+    public class RibbonToggleButton : CommandItemCuiObject, ICuiControl, ICuiTreeNode
     {
         //default property
         protected string mId;

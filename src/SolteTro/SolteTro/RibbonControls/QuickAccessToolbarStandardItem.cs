@@ -101,7 +101,7 @@ namespace RaltaRen
 
         public void init()
         {
-            mUID = "ID_QATI_" + CuiRandom.GetRandom(5U, true);
+            mUID = "ID_QATI_" + CuiRandom.GetRandom(5, true);
             mId = null;
             mModifiedRev = new ModifiedRev(Database);
             if (mModifiedRev != null)
@@ -186,7 +186,7 @@ namespace RaltaRen
             if (base.wcopyFrom(cuiObjSrc))
             {
                 QuickAccessToolbarStandardItem item = cuiObjSrc as QuickAccessToolbarStandardItem;
-                this.UID = "ID_QATI_" + CuiRandom.GetRandom(5U, true);
+                this.UID = "ID_QATI_" + CuiRandom.GetRandom(5, true);
                 this.Id = item.Id;
                 if (item.ModifiedRev != null)
                 {
@@ -209,7 +209,7 @@ namespace RaltaRen
                 {
                     cmds.Add(insertRibbonSeparatorMenuCmd);
                 }
-                NewDropDownListMenuCmd newDropDownListMenuCmd = new NewDropDownListMenuCmd(this as ICuiData);
+                NewDropDownListMenuCmd newDropDownListMenuCmd = new NewDropDownListMenuCmd(this);
                 if (newDropDownListMenuCmd != null)
                 {
                     cmds.Add(newDropDownListMenuCmd);

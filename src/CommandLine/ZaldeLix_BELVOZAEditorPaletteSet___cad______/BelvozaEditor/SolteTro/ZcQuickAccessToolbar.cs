@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Text;
 using System.Globalization;
-using BRIRERA;
 using System.Windows;
 
 namespace RaltaRen

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows;
 using System.Windows.Media.Animation;
-using ZcUtility;
 using ZwXML;
 using System.ComponentModel;
 using System.Drawing.Design;

@@ -151,7 +151,7 @@ namespace RaltaRen
         }
 
         // 重写写出方法
-        public override ZwXML.FilerStatus write(CuiWriteFiler filer)
+        public override FilerStatus write(CuiWriteFiler filer)
         {
             Node RTSNode = filer.createAndAddNode("RibbonTabSelector", false);
             if (Rule != null) RTSNode.setAttribute("Rule", null, Rule);

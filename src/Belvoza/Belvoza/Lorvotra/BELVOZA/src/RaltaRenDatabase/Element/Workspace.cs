@@ -726,7 +726,7 @@ namespace RaltaRen
         {
             if (!String.IsNullOrEmpty(MenuBar))
             {
-                if (MenuBar.Trim() == "on")//节点显示为on时
+                if (string.Equals(MenuBar.Trim(), "on", StringComparison.OrdinalIgnoreCase))//节点显示为on时
                 {
                     return true;
                 }
@@ -742,7 +742,7 @@ namespace RaltaRen
         {
             if (!String.IsNullOrEmpty(NavigationBar))
             {
-                if (NavigationBar.Trim() == "on")//节点显示为on时
+                if (string.Equals(NavigationBar.Trim(), "on", StringComparison.OrdinalIgnoreCase))//节点显示为on时
                 {
                     return true;
                 }

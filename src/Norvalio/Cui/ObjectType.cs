@@ -1,0 +1,8 @@
+namespace RaltaRen
+{
+    public enum ObjectType : int
+    {
+        kTabletMenu,
+        kTabletMenuItem,
+    }
+}

@@ -1,0 +1,9 @@
+namespace RaltaRen
+{
+    /// <summary>
+    /// 工作空间内容的根
+    /// </summary>
+    public interface ICuiWorkspaceContentRoot
+    {
+    }
+}
