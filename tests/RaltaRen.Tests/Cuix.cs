@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using RaltaRen;
+
+namespace RaltaRen.Tests
+{
+    /// <summary>
+    /// The caller's set of loaded databases, as the CUI editor hands it to each Database.
+    /// </summary>
+    internal class DatabaseSet : IDatabaseSet
+    {
+        public List<Database> Databases = new List<Database>();
+        public int Count { get { return Databases.Count; } }
+        public Database FirstDatabase { get { return Databases.Count > 0 ? Databases[0] : null; } }
+        public string FirstDatabaseName { get { return FirstDatabase == null ? null : FirstDatabase.MenuGroupName; } }
+        public Database LastDatabase { get { return Databases.Count > 0 ? Databases[Databases.Count - 1] : null; } }
+        public Database getDatabaseByName(string name) { return Databases.Find(db => db.MenuGroupName == name); }
+        public List<string> getMenuGroupNames() { return Databases.ConvertAll(db => db.MenuGroupName); }
+    }
+
+    internal static class Cuix
+    {
+        static Cuix()
+        {
+            new DbResourceUtil("en-US");
+        }
+
+        /// <summary>A new folder of its own for one test.</summary>
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "RaltaRenTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>A copy of a data file in a new folder, so that no two tests share a temp folder.</summary>
+        public static string Copy(string dataName)
+        {
+            string path = Path.Combine(NewFolder(), dataName);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", dataName), path);
+            return path;
+        }
+
+        /// <summary>Opens a .cuix as the editor does: a database of the caller's set, read from the file.</summary>
+        public static Database Open(string path, DatabaseSet set = null)
+        {
+            set = set ?? new DatabaseSet();
+            Database db = new Database(set, true);
+            set.Databases.Add(db);
+            if (db.read(path) != FilerStatus.kOk)
+                throw new InvalidOperationException("read failed: " + path);
+            return db;
+        }
+
+        public static Database OpenSample(DatabaseSet set = null)
+        {
+            return Open(Copy("Sample.cuix"), set);
+        }
+    }
+}
