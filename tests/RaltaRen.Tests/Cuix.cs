@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using RaltaRen;
+using Xunit;
+
+// The dialogs and the database's temp folders are not made for several callers at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RaltaRen.Tests
 {
@@ -34,10 +38,11 @@ namespace RaltaRen.Tests
             return folder;
         }
 
-        /// <summary>A copy of a data file in a new folder, so that no two tests share a temp folder.</summary>
+        /// <summary>A copy of a data file under a name of its own: the database names its temp folder after the file.</summary>
         public static string Copy(string dataName)
         {
-            string path = Path.Combine(NewFolder(), dataName);
+            string path = Path.Combine(NewFolder(), Path.GetFileNameWithoutExtension(dataName) + "_"
+                + Guid.NewGuid().ToString("N").Substring(0, 8) + Path.GetExtension(dataName));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", dataName), path);
             return path;
         }
