@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using RaltaRen;
+using Xunit;
+
+namespace RaltaRen.Tests
+{
+    public class ResourceTests
+    {
+        private static readonly string[] ToolbarControls =
+        {
+            "OPTColorControl", "UCSControl", "DimStyleControl", "TblStyleControl", "RefblknameControl",
+            "FindTextControl", "PlotStyleControl", "MldStyleControl", "UndoSkinnyButtonControl", "WorkspacesControl",
+            "NamedViewControl", "ViewportScaleControl", "ViewControl", "LayerControl", "TxtStyleControl",
+            "LineWeightControl", "LineTypeControl", "ArrayEditNameControl", "RedoSkinnyButtonControl",
+        };
+
+        [Fact]
+        public void StringsComeFromTheLanguageLibraryAndUnknownIdsGiveNull()
+        {
+            new DbResourceUtil("en-US");
+
+            Assert.Equal("New Toolbar", DbResourceUtil.GetString("ID_MENU0017"));
+            Assert.Equal("Command", DbResourceUtil.GetString("IDPC_COMMAND_NAME"));
+            Assert.Null(DbResourceUtil.GetString("ID_NO_SUCH_STRING"));
+        }
+
+        [Fact]
+        public void AMissingLanguageFolderGivesEmptyStrings()
+        {
+            try
+            {
+                new DbResourceUtil("xx-NOWHERE");
+
+                Assert.Equal("", DbResourceUtil.GetString("ID_MENU0017"));
+                Assert.Equal("", DbResourceUtil.GetString("ID_NO_SUCH_STRING"));
+            }
+            finally
+            {
+                new DbResourceUtil("en-US");
+            }
+            Assert.Equal("New Toolbar", DbResourceUtil.GetString("ID_MENU0017"));
+        }
+
+        [Fact]
+        public void EmptyOemProductNameIsIgnored()
+        {
+            try
+            {
+                DbResourceUtil.SetOemProductName("MyCAD");
+                DbResourceUtil.SetOemProductName("");
+                DbResourceUtil.SetOemProductName(null);
+
+                Assert.Equal("MyCAD", DbResourceUtil.GetOemProductName());
+            }
+            finally
+            {
+                // The setter can't clear it again.
+                typeof(DbResourceUtil).GetField("mStrOemProductName", BindingFlags.NonPublic | BindingFlags.Static)
+                    .SetValue(null, string.Empty);
+            }
+        }
+
+        [Fact]
+        public void ToolbarControlFromTheCatalogueIsDroppedOnAToolbarAsACopy()
+        {
+            Database db = Cuix.OpenSample();
+            Toolbar toolbar = db.ToolbarRoot.GetToolBarByAlias("TB_DRAW");
+            ToolbarControl layer = CuiControlElement.GetToolbarCtrlElem().Cast<ToolbarControl>()
+                .Single(c => c.Control == "LayerControl");
+
+            Assert.True(toolbar.insertCuiObject(null, layer, true));
+
+            ToolbarControl dropped = toolbar.ToolbarItems.Cast<CuiObject>().Last() as ToolbarControl;
+            Assert.NotSame(layer, dropped);
+            Assert.Equal("LayerControl", dropped.Control);
+            Assert.Same(db, dropped.Database);
+            Assert.NotEqual(layer.UID, dropped.UID);
+            Assert.Null(layer.Database);
+        }
+
+        [Fact]
+        public void ToolbarCatalogueHoldsTheControlsInItsOrderWithNewIds()
+        {
+            List<ICuiControl> controls = CuiControlElement.GetToolbarCtrlElem();
+
+            Assert.Equal(20, controls.Count);
+            // The 20th, ZwBlockVisibilitiesCombo, is no member of eToolbarControl.
+            Assert.Equal(ToolbarControls, controls.Cast<ToolbarControl>().Select(c => c.Control).Take(19));
+            Assert.All(controls, c => Assert.Equal("ToolbarControl", c.ControlType));
+            Assert.All(controls, c => Assert.Matches("^ID_TBCTRL_[0-9A-F]{5}$", ((CuiObject)c).UID));
+        }
+    }
+}
