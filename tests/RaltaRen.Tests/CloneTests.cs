@@ -28,6 +28,7 @@ namespace RaltaRen.Tests
             copied.ToolbarName.AbcText = "Changed";
 
             Assert.Equal("Draw", DrawToolbar(db).ToolbarName.AbcText);
+            Assert.Same(copy.ToolbarRoot, copy["toolbarroot"]);
             Assert.Same(copy.GetMenuMarco("ID_MM_LINE"), Button(copied).MenuItem.MacroRef.getMenuMacro());
             string path = Path.Combine(Cuix.NewFolder(), "Copy.cuix");
             Assert.Equal(FilerStatus.kOk, copy.write(path));

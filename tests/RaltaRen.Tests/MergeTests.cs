@@ -69,6 +69,20 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
+        public void PolicyThatStopsTheMergeKeepsPopMenusOut()
+        {
+            DatabaseSet set = new DatabaseSet();
+            Database db = Cuix.OpenSample(set);
+            Database partial = Cuix.Open(Cuix.Copy("Partial.cuix"), set);
+            MergeContext context = new MergeContext();
+            context.addMergePolicy(new KeepOwnPolicy());
+
+            db.PopMenuRoot.merge(partial.PopMenuRoot, context);
+
+            Assert.Equal(new[] { "ID_POP_DRAW" }, db.PopMenuRoot.PopMenus.Cast<PopMenu>().Select(m => m.UID));
+        }
+
+        [Fact]
         public void PopMenuMergeAppendsCopiesWhoseItemsStillRunTheirMacro()
         {
             DatabaseSet set = new DatabaseSet();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -8,14 +9,6 @@ namespace RaltaRen.Tests
 {
     public class ResourceTests
     {
-        private static readonly string[] ToolbarControls =
-        {
-            "OPTColorControl", "UCSControl", "DimStyleControl", "TblStyleControl", "RefblknameControl",
-            "FindTextControl", "PlotStyleControl", "MldStyleControl", "UndoSkinnyButtonControl", "WorkspacesControl",
-            "NamedViewControl", "ViewportScaleControl", "ViewControl", "LayerControl", "TxtStyleControl",
-            "LineWeightControl", "LineTypeControl", "ArrayEditNameControl", "RedoSkinnyButtonControl",
-        };
-
         [Fact]
         public void StringsComeFromTheLanguageLibraryAndUnknownIdsGiveNull()
         {
@@ -81,15 +74,13 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void ToolbarCatalogueHoldsTheControlsInItsOrderWithNewIds()
+        public void ToolbarCatalogueHoldsEachKindOfToolbarControlOnceWithNewIds()
         {
-            List<ICuiControl> controls = CuiControlElement.GetToolbarCtrlElem();
+            List<ToolbarControl> controls = CuiControlElement.GetToolbarCtrlElem().Cast<ToolbarControl>().ToList();
 
-            Assert.Equal(20, controls.Count);
-            // The 20th, ZwBlockVisibilitiesCombo, is no member of eToolbarControl.
-            Assert.Equal(ToolbarControls, controls.Cast<ToolbarControl>().Select(c => c.Control).Take(19));
-            Assert.All(controls, c => Assert.Equal("ToolbarControl", c.ControlType));
-            Assert.All(controls, c => Assert.Matches("^ID_TBCTRL_[0-9A-F]{5}$", ((CuiObject)c).UID));
+            Assert.Equal(Enum.GetNames(typeof(eToolbarControl)).OrderBy(n => n), controls.Select(c => c.Control).OrderBy(n => n));
+            Assert.All(controls, c => Assert.Equal(c.Control, c.PropControl.ToString()));
+            Assert.All(controls, c => Assert.Matches("^ID_TBCTRL_[0-9A-F]{5}$", c.UID));
         }
     }
 }

@@ -886,7 +886,7 @@ namespace RaltaRen
             newDb.mCatalog = mCatalog.clone(newDb) as Catalog;
             if (mDictCUIRoot!= null)
             {
-                newDb.mDictCUIRoot = new Dictionary<string, CuiObject>(mDictCUIRoot.Count);
+                newDb.mDictCUIRoot = new Dictionary<string, CuiObject>(mDictCUIRoot.Count, StringComparer.OrdinalIgnoreCase);
                 foreach (KeyValuePair<string, CuiObject> kvp in mDictCUIRoot)
                 {
                     if (kvp.Value!= null)

@@ -675,7 +675,7 @@ namespace RaltaRen
             eMergeControl ctr = eMergeControl.kContinueMerge;
             if (mctx != null)
             {
-                mctx.continueMerge(retVal, this.Database, this, cuiObj.Database, cuiObj);
+                ctr = mctx.continueMerge(retVal, this.Database, this, cuiObj.Database, cuiObj);
             }
 
             if (ctr == eMergeControl.kContinueMerge && popMenuRootSrc.mPopMenus != null)

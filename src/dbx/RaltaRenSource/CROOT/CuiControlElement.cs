@@ -28,7 +28,7 @@ namespace RaltaRen
                                         "LineTypeControl",
                                         "ArrayEditNameControl",
                                         "RedoSkinnyButtonControl",
-                                        "ZwBlockVisibilitiesCombo",
+                                        "VisibilityStateControl",
 };
             List<ICuiControl> ctrlList = new List<ICuiControl>();
             foreach (string element in pInfo)
