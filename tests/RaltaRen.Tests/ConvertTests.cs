@@ -42,6 +42,22 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
+        public void ConvertListsTheImagesOfTheReferenceMacros()
+        {
+            string reference = DatabaseFileTests.SampleVariant(folder =>
+            {
+                string menuGroup = Path.Combine(folder, "MenuGroup.cui");
+                File.WriteAllText(menuGroup, File.ReadAllText(menuGroup).Replace("<Command>^C^C_line</Command>",
+                    "<Command>^C^C_line</Command><SmallImage Name=\"Line16.bmp\" /><LargeImage Name=\"Line32.bmp\" />"));
+            });
+            string saved = Path.Combine(Cuix.NewFolder(), "Converted.cuix");
+
+            Assert.Equal(FilerStatus.kOk, new Database(new DatabaseSet(), true).dbConvert(Cuix.Copy("Partial.cuix"), reference, saved));
+
+            Assert.Contains("{\"id_mm_line\", \"Line16.bmp\", \"Line32.bmp\"},", File.ReadAllLines(Path.ChangeExtension(saved, "txt")));
+        }
+
+        [Fact]
         public void ReadConvertsOnlyKnownNamesWhoseImageIsNotInThePackage()
         {
             Database converted = Cuix.Open(SampleWithImages("rcdata_16_zoowin", "Line32.bmp"));

@@ -85,11 +85,7 @@ namespace RaltaRen.Tests
         public void ReadReportsAPartOfTheWrongKind()
         {
             string path = SampleVariant(folder =>
-            {
-                File.WriteAllText(Path.Combine(folder, "MenuGroup.cui"), "<MenuGroup Name=\"SAMPLE\"><Toolbar /></MenuGroup>");
-                // With Menu_Package_Info.xml in the package, read puts the status of that file over this one.
-                File.Delete(Path.Combine(folder, "Menu_Package_Info.xml"));
-            });
+                File.WriteAllText(Path.Combine(folder, "MenuGroup.cui"), "<MenuGroup Name=\"SAMPLE\"><Toolbar /></MenuGroup>"));
 
             Assert.Equal(FilerStatus.kWrongObjectType, new Database(new DatabaseSet(), true).read(path));
         }

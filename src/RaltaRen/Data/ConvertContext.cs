@@ -662,11 +662,11 @@ namespace RaltaRen
                         }
                         else if (child.Name == "SmallImage")
                         {
-                            convertData.mAcadSmallImage = child.Content;
+                            convertData.mAcadSmallImage = child.getAttribute("Name");
                         }
                         else if (child.Name == "LargeImage")
                         {
-                            convertData.mAcadLargeImage = child.Content;
+                            convertData.mAcadLargeImage = child.getAttribute("Name");
                         }
                         else if (child.Name == "CLICommand" || child.Name == "ToolTip")
                         {

@@ -440,7 +440,7 @@ namespace RaltaRen
                             status = cuiObj.read(docFiler, mCtx);
                             if (status != FilerStatus.kOk)
                             {
-                                break;
+                                return status;
                             }
                             if (!NamedCuiObjectDictionary.ContainsKey(strCuiName))
                             {
@@ -773,7 +773,7 @@ namespace RaltaRen
                             status = cuiObj.read(docFiler, mCtx);
                             if (status != FilerStatus.kOk)
                             {
-                                break;
+                                return status;
                             }
                             NamedCuiObjectDictionary.Add(strCuiName, cuiObj);
                         }    
