@@ -25,7 +25,7 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void PastedToolbarGoesAfterItsSourceUnderACopyNameWithNewIds()
+        public void PastedToolbarGoesAfterItsSourceUnderACopyNameWithNewIdsAndIntoTheWorkspaces()
         {
             Database db = Cuix.OpenSample();
             ToolbarRoot root = db.ToolbarRoot;
@@ -42,6 +42,9 @@ namespace RaltaRen.Tests
             Assert.Same(toolbars[2], root.GetToolBarByAlias("Copy of Draw"));
             Assert.Equal("Line", toolbars[2][0].PropName);
             Assert.NotEqual("ID_TBBTN_LINE", toolbars[2][0].UID);
+            Assert.All(db.Workspaces.Cast<Workspace>(),
+                ws => Assert.NotNull(ws.WSToolBarRoot.getWSToolBarByPUID("SAMPLE", toolbars[2].UID)));
+            Assert.Null(db.GetWorkspace("Sample Drafting").WSToolBarRoot.getWSToolBarByPUID("SAMPLE", "ID_TB_DRAW"));
         }
 
         [Fact]

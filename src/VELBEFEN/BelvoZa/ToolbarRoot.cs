@@ -460,7 +460,7 @@ namespace RaltaRen
             if (obj == null || container == null)
                 return false;
 
-            Toolbar tempTB = obj as Toolbar;
+            Toolbar tempTB = curr1 as Toolbar;
             if (tempTB == null)
                 return false;
 
