@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using RaltaRen;
 using Xunit;
@@ -30,9 +29,7 @@ namespace RaltaRen.Tests
             Assert.Equal("Draw", DrawToolbar(db).ToolbarName.AbcText);
             Assert.Same(copy.ToolbarRoot, copy["toolbarroot"]);
             Assert.Same(copy.GetMenuMarco("ID_MM_LINE"), Button(copied).MenuItem.MacroRef.getMenuMacro());
-            string path = Path.Combine(Cuix.NewFolder(), "Copy.cuix");
-            Assert.Equal(FilerStatus.kOk, copy.write(path));
-            Database read = Cuix.Open(path);
+            Database read = Cuix.WriteAndRead(copy);
             Assert.Equal("Changed", DrawToolbar(read).ToolbarName.AbcText);
             Assert.Equal("^C^C_line", Button(DrawToolbar(read)).MenuItem.MacroRef.getMenuMacro().PropMacro);
             Assert.Equal("Sample Classic", read.GetCurrentWorkSpace().WorkspaceName.AbcText);

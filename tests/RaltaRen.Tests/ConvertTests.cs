@@ -22,11 +22,6 @@ namespace RaltaRen.Tests
             });
         }
 
-        private static ToolbarButton LineButton(Database db)
-        {
-            return db.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems.Cast<ToolbarButton>().Single();
-        }
-
         [Fact]
         public void ConvertedFileHasTheImageNamesOfThisProduct()
         {
@@ -35,7 +30,7 @@ namespace RaltaRen.Tests
 
             Assert.Equal(FilerStatus.kOk, new Database(new DatabaseSet(), true).dbConvert(source, Cuix.Copy("Partial.cuix"), saved));
 
-            ToolbarButton button = LineButton(Cuix.Open(saved));
+            ToolbarButton button = Cuix.LineButton(Cuix.Open(saved));
             Assert.Equal("ZWRC_ZOOWIN", button.PropSmallImage);
             Assert.Equal("ZWRC_ZOOWIN", button.PropLargeImage);
             Assert.Contains("{\"id_zoom_w\", \"RCDATA_16_ZOOWIN\", \"RCDATA_32_ZOOWIN\"},", File.ReadAllLines(Path.ChangeExtension(saved, "txt")));
@@ -63,10 +58,10 @@ namespace RaltaRen.Tests
             Database converted = Cuix.Open(SampleWithImages("rcdata_16_zoowin", "Line32.bmp"));
             Database withFile = Cuix.Open(SampleWithImages("RCDATA_16_ZOOWIN", "RCDATA_32_ZOOWIN", "RCDATA_16_ZOOWIN"));
 
-            Assert.Equal("ZWRC_ZOOWIN", LineButton(converted).PropSmallImage);
-            Assert.Equal("Line32.bmp", LineButton(converted).PropLargeImage);
-            Assert.Equal("RCDATA_16_ZOOWIN", LineButton(withFile).PropSmallImage);
-            Assert.Equal("ZWRC_ZOOWIN", LineButton(withFile).PropLargeImage);
+            Assert.Equal("ZWRC_ZOOWIN", Cuix.LineButton(converted).PropSmallImage);
+            Assert.Equal("Line32.bmp", Cuix.LineButton(converted).PropLargeImage);
+            Assert.Equal("RCDATA_16_ZOOWIN", Cuix.LineButton(withFile).PropSmallImage);
+            Assert.Equal("ZWRC_ZOOWIN", Cuix.LineButton(withFile).PropLargeImage);
         }
 
         [Fact]
@@ -76,7 +71,7 @@ namespace RaltaRen.Tests
 
             Assert.Equal(FilerStatus.kOk, db.read(SampleWithImages("RCDATA_16_ZOOWIN", "RCDATA_32_ZOOWIN")));
 
-            Assert.Equal("RCDATA_16_ZOOWIN", LineButton(db).PropSmallImage);
+            Assert.Equal("RCDATA_16_ZOOWIN", Cuix.LineButton(db).PropSmallImage);
         }
 
         [Fact]

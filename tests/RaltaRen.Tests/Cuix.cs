@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using RaltaRen;
 using Xunit;
 
@@ -61,6 +62,20 @@ namespace RaltaRen.Tests
         public static Database OpenSample(DatabaseSet set = null)
         {
             return Open(Copy("Sample.cuix"), set);
+        }
+
+        /// <summary>Saves db to a new file and opens that file, as the editor does on save and reopen.</summary>
+        public static Database WriteAndRead(Database db)
+        {
+            string path = Path.Combine(NewFolder(), "Saved.cuix");
+            Assert.Equal(FilerStatus.kOk, db.write(path));
+            return Open(path);
+        }
+
+        /// <summary>The one button of the sample's "Draw" toolbar, which runs "Line".</summary>
+        public static ToolbarButton LineButton(Database db)
+        {
+            return db.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems.Cast<ToolbarButton>().Single();
         }
     }
 }

@@ -77,7 +77,7 @@ namespace RaltaRen.Tests
 
             Assert.True(root.insertCuiObject(classic, classic, true, false, CuiMenuCmdOp.kPasteOp));
 
-            Database saved = MenuCommandTests.WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "Sample Classic", "Copy of Sample Classic1", "Sample Drafting" },
                 saved.WorkspaceConfigs.Cast<WorkspaceConfig>().Select(c => c.PropName));
             Workspace copy = saved.GetWorkspace("Copy of Sample Classic1");
@@ -103,7 +103,7 @@ namespace RaltaRen.Tests
             Assert.True(toolbar.insertCuiObject(toolbar[0], line, false, true, CuiMenuCmdOp.kDropOp));
 
             Assert.Same(line, toolbar[0]);
-            Database saved = MenuCommandTests.WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "ID_MM_LINE", "ID_MM_CIRCLE" }, saved.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems
                 .Cast<ToolbarButton>().Select(b => b.MenuItem.MacroRef.MenuMacroID));
             PopMenuItem[] items = saved.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PopMenuSubElements.Cast<PopMenuItem>().ToArray();
@@ -178,7 +178,7 @@ namespace RaltaRen.Tests
 
             new CUIRootNode(db).PropName = "RENAMED";
 
-            Database saved = MenuCommandTests.WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal("RENAMED", saved.MenuGroupName);
             Workspace classic = saved.GetWorkspace("Sample Classic");
             Assert.NotNull(classic.WSToolBarRoot.getWSToolBarByPUID("RENAMED", "ID_TB_DRAW"));
@@ -198,7 +198,7 @@ namespace RaltaRen.Tests
             db.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PropName = "Drafting";
             classic.PropName = "Classic";
 
-            Database saved = MenuCommandTests.WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal("Classic", saved.GetCurrentWorkSpace().WorkspaceName.AbcText);
             Assert.Equal("Classic", saved.DefaultWorkspaceName);
             ICuiTreeNode workspace = TreeTests.Child(TreeTests.Child(TreeTests.BuildTree(saved), "Workspace"), "Classic");

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using RaltaRen;
 using Xunit;
@@ -17,14 +16,6 @@ namespace RaltaRen.Tests
             CuiObjectMenuCommand cmd = cmds.Single(c => c.Header == DbResourceUtil.GetString(headerId));
             Assert.True(cmd.CanExecute(parameter));
             return cmd.Execute(parameter);
-        }
-
-        /// <summary>Saves db to a new file and opens that file, as the editor does on save and reopen.</summary>
-        internal static Database WriteAndRead(Database db)
-        {
-            string path = Path.Combine(Cuix.NewFolder(), "Saved.cuix");
-            Assert.Equal(FilerStatus.kOk, db.write(path));
-            return Cuix.Open(path);
         }
 
         private static string[] Names(IEnumerable objects)
@@ -58,7 +49,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(toolbar, "ID_MENU0001", db.ToolbarRoot));
             Assert.True(Run(circle, "ID_MENU0001", menu));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "false", "true" },
                 saved.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems.Cast<ToolbarButton>().Select(b => b.IsSeparator));
             Assert.Equal(new[] { "Circle", null, "Line" }, saved.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PopMenuSubElements
@@ -76,7 +67,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(added, "ID_MENU0005", root));
             Assert.True(Run(added, "ID_MENU0006", root));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "Sample Classic", "Sample Drafting", "Workspace1" }, Names(saved.WorkspaceConfigs));
             Assert.Equal("Workspace1", saved.GetCurrentWorkSpace().WorkspaceName.AbcText);
             Assert.Equal("Workspace1", saved.DefaultWorkspaceName);
@@ -93,7 +84,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(draw, "ID_MENU0019", db.ToolbarRoot));
             Assert.True(Run(draw[0], "ID_MENU0019", draw));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             ToolbarFlyout[] flyouts = saved.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems.OfType<ToolbarFlyout>().ToArray();
             Assert.Equal(new[] { "Toolbar2", "Toolbar1" }, Names(flyouts));
             foreach (ToolbarFlyout flyout in flyouts)
@@ -141,7 +132,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(root, "ID_MENU0020", root));
             Assert.True(Run(shortcutMenus, "ID_MENU0022", shortcutMenus));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             PopMenu[] menus = saved.PopMenuRoot.PopMenus.Cast<PopMenu>().ToArray();
             Assert.Equal(new[] { "Draw", "Menu1", "Menu2", "Shortcut Menu1" }, Names(menus));
             Assert.Equal(new[] { "POP1", "POP2", "POP3", "POP500" }, menus.Select(m => m.PropAliasName));
@@ -161,7 +152,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(draw, "ID_MENU0021", draw));
             Assert.True(Run(circle, "ID_MENU0021", draw));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             PopMenuRef[] refs = saved.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PopMenuSubElements.OfType<PopMenuRef>().ToArray();
             Assert.Equal(new[] { "Menu2", "Menu1" }, refs.Select(r => r.getRefPopMenu().PropName));
             Assert.All(refs, r => Assert.Empty(r.getRefPopMenu().Aliass));
@@ -180,7 +171,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(db.OverrideRoot, "ID_MENU0023", db.OverrideRoot));
             Assert.True(Run(db.DoubleClickRoot, "ID_MENU0024", db.DoubleClickRoot));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "Temporary Override1", "Temporary Override2" }, Names(saved.OverrideRoot.Overrides));
             Assert.Equal(new[] { "Double Click Action1" }, Names(saved.DoubleClickRoot.DoubleClickActions));
         }
@@ -196,7 +187,7 @@ namespace RaltaRen.Tests
 
             string[] uids = root.ImageMenus.Cast<ImageMenu>().Select(m => m.UID).ToArray();
             Assert.Equal(2, uids.Distinct().Count());
-            Assert.Equal(uids, WriteAndRead(db).ImageMenuRoot.ImageMenus.Cast<ImageMenu>().Select(m => m.UID));
+            Assert.Equal(uids, Cuix.WriteAndRead(db).ImageMenuRoot.ImageMenus.Cast<ImageMenu>().Select(m => m.UID));
         }
 
         [Fact]
@@ -214,7 +205,7 @@ namespace RaltaRen.Tests
             Assert.True(Run(group, "ID_MENU0025", group));
             Assert.True(Run(assigned, "ID_MENU0026", group));
 
-            Database saved = WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
             ButtonItem[] buttons = saved.MouseButtonRoot.ButtonGroups.Cast<ButtonGroup>().Single()
                 .ButtonItems.Cast<ButtonItem>().ToArray();
             Assert.Equal(2, buttons.Length);
@@ -231,12 +222,12 @@ namespace RaltaRen.Tests
             Assert.True(db.addRelationship("/LSPFiles.cui") && db.addPartData("/LSPFiles.cui"));
             lispFiles.AddSubElement(new LSPFile(db) { LSPFilePath = @"C:\Lisp\one.lsp" });
             lispFiles.AddSubElement(new LSPFile(db) { LSPFilePath = @"C:\Lisp\two.lsp" });
-            Database loaded = WriteAndRead(db);
+            Database loaded = Cuix.WriteAndRead(db);
 
             Assert.True(Run(loaded.LSPFiles.LISPFiles.Cast<LSPFile>().First(), "ID_MENU0028", loaded.LSPFiles));
 
             Assert.Equal(new[] { @"C:\Lisp\two.lsp" },
-                WriteAndRead(loaded).LSPFiles.LISPFiles.Cast<LSPFile>().Select(f => f.LSPFilePath));
+                Cuix.WriteAndRead(loaded).LSPFiles.LISPFiles.Cast<LSPFile>().Select(f => f.LSPFilePath));
         }
 
         [Fact]

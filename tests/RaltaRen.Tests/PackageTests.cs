@@ -27,11 +27,6 @@ namespace RaltaRen.Tests
             return path;
         }
 
-        private static ToolbarButton LineButton(Database db)
-        {
-            return db.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems.Cast<ToolbarButton>().Single();
-        }
-
         [Fact]
         public void UnpackedPackageIsPackedAgainAndReads()
         {
@@ -156,13 +151,13 @@ namespace RaltaRen.Tests
             string image = NewImage(Cuix.NewFolder(), "Line16.bmp", ImageFormat.Bmp);
             string path = Path.Combine(Cuix.NewFolder(), "Saved.cuix");
 
-            LineButton(db).PropSmallImage = image;
+            Cuix.LineButton(db).PropSmallImage = image;
 
-            Assert.Equal("Line16.bmp", LineButton(db).PropSmallImage);
+            Assert.Equal("Line16.bmp", Cuix.LineButton(db).PropSmallImage);
             Assert.Equal("Line16.bmp", db.DictImagePathMap[image]);
             Assert.Equal(FilerStatus.kOk, db.write(path));
             Assert.Empty(db.DictImagePathMap);
-            Assert.Equal("Line16.bmp", LineButton(Cuix.Open(path)).PropSmallImage);
+            Assert.Equal("Line16.bmp", Cuix.LineButton(Cuix.Open(path)).PropSmallImage);
         }
 
         [Fact]
@@ -217,12 +212,12 @@ namespace RaltaRen.Tests
             string folder = Cuix.NewFolder();
             Database gone = Cuix.OpenSample();
             string image = NewImage(folder, "Gone.bmp", ImageFormat.Bmp);
-            LineButton(gone).PropSmallImage = image;
+            Cuix.LineButton(gone).PropSmallImage = image;
             File.Delete(image);
             Database fake = Cuix.OpenSample();
             string text = Path.Combine(folder, "Fake.bmp");
             File.WriteAllText(text, "not an image");
-            LineButton(fake).PropSmallImage = text;
+            Cuix.LineButton(fake).PropSmallImage = text;
 
             Assert.Equal(FilerStatus.kCreateCUIXFail, gone.write(Path.Combine(folder, "Gone.cuix")));
             Assert.Equal(FilerStatus.kCreateCUIXFail, fake.write(Path.Combine(folder, "Fake.cuix")));

@@ -31,9 +31,7 @@ namespace RaltaRen.Tests
             Assert.True(db.addPartialCuix(partialPath, true));
             Assert.True(db.mergePartialCuixToWorkspaceRoot(partial, null));
 
-            string path = Path.Combine(Cuix.NewFolder(), "Main.cuix");
-            Assert.Equal(FilerStatus.kOk, db.write(path));
-            Database read = Cuix.Open(path);
+            Database read = Cuix.WriteAndRead(db);
             Assert.True(read.hasPartialCuix);
             Assert.Equal(new[] { Path.GetFileName(partialPath) }, read.PartialCuixs.Cast<CuiObject>().Select(f => f.Value));
             Assert.Equal(new[] { SampleRefs[0], PartialRefs[0], SampleRefs[1], PartialRefs[1] },

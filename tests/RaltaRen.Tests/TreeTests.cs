@@ -154,7 +154,7 @@ namespace RaltaRen.Tests
             Assert.Null(db.DoubleClickRoot);
             List<string> shown = Show(BuildTree(db));
 
-            Database saved = MenuCommandTests.WriteAndRead(db);
+            Database saved = Cuix.WriteAndRead(db);
 
             Assert.NotNull(saved.DoubleClickRoot);
             Assert.NotNull(saved.LSPFiles);

@@ -1,4 +1,3 @@
-using System.IO;
 using RaltaRen;
 using Xunit;
 
@@ -6,13 +5,6 @@ namespace RaltaRen.Tests
 {
     public class WorkspaceTests
     {
-        private static Database WriteAndRead(Database db)
-        {
-            string path = Path.Combine(Cuix.NewFolder(), "Workspaces.cuix");
-            Assert.Equal(FilerStatus.kOk, db.write(path));
-            return Cuix.Open(path);
-        }
-
         [Fact]
         public void QueriesAnswerFromTheWorkspacesRead()
         {
@@ -42,7 +34,7 @@ namespace RaltaRen.Tests
             Assert.True(db.isMenubarVisible("Sample Drafting"));
             Assert.True(db.isNavigationBarVisible("Sample Drafting"));
             Assert.False(db.isMenubarVisible("Sample Classic"));
-            Database read = WriteAndRead(db);
+            Database read = Cuix.WriteAndRead(db);
             Assert.True(read.isMenubarVisible("Sample Drafting"));
             Assert.True(read.isNavigationBarVisible("Sample Drafting"));
             Assert.False(read.isMenubarVisible("Sample Classic"));
@@ -78,7 +70,7 @@ namespace RaltaRen.Tests
 
             Assert.False(db.isRibbonMenuBarVisible("Sample Drafting"));
             Assert.True(db.isRibbonMenuBarVisible("Sample Classic"));
-            Assert.False(WriteAndRead(db).isRibbonMenuBarVisible("Sample Drafting"));
+            Assert.False(Cuix.WriteAndRead(db).isRibbonMenuBarVisible("Sample Drafting"));
         }
 
         [Fact]
