@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using RaltaRen;
 using Xunit;
 
@@ -70,6 +72,31 @@ namespace RaltaRen.Tests
             string path = Path.Combine(NewFolder(), "Saved.cuix");
             Assert.Equal(FilerStatus.kOk, db.write(path));
             return Open(path);
+        }
+
+        /// <summary>Runs act, closing each message box it shows; gives their texts (read from Mono's message box form).</summary>
+        public static List<string> AnswerMessageBoxes(Action act)
+        {
+            List<string> texts = new List<string>();
+            Timer timer = new Timer { Interval = 20 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return texts;
         }
 
         /// <summary>The one button of the sample's "Draw" toolbar, which runs "Line".</summary>

@@ -84,15 +84,14 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void CategoriesResolveOrFallBackToTheIdNamesToTheIdDescriptionsToEmpty()
+        public void CategoriesAndNamesResolveAndDescriptionsFallBackToEmpty()
         {
             Database db = Cuix.OpenSample();
             Toolbar toolbar = db.ToolbarRoot.GetToolBarByAlias("TB_DRAW");
             PropertyDescriptorCollection props = TypeDescriptor.GetProperties(toolbar);
 
-            Assert.Equal("Advanced", props["PropAliasName"].Category);
-            Assert.Equal("IDPC_COMMON_NAME", props["PropName"].Category);
-            Assert.Equal("RaltaRen_PropAlias_DisplayName", props["PropAliasName"].DisplayName);
+            Assert.Equal("General", props["PropName"].Category);
+            Assert.Equal("Name", props["PropName"].DisplayName);
             Assert.Equal("", props["PropAliasName"].Description);
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using RaltaRen;
 using Xunit;
 
@@ -37,22 +36,18 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void EmptyOemProductNameIsIgnored()
+        public void NamesReadThroughAVariableOrAnAttributeComeFromTheLanguageLibrary()
         {
-            try
-            {
-                DbResourceUtil.SetOemProductName("MyCAD");
-                DbResourceUtil.SetOemProductName("");
-                DbResourceUtil.SetOemProductName(null);
+            Database db = Cuix.OpenSample();
+            MenuMacro macro = db.GetMenuMarco("ID_MM_LINE");
+            ToolbarControl layer = CuiControlElement.GetToolbarCtrlElem().Cast<ToolbarControl>()
+                .Single(c => c.Control == "LayerControl");
 
-                Assert.Equal("MyCAD", DbResourceUtil.GetOemProductName());
-            }
-            finally
-            {
-                // The setter can't clear it again.
-                typeof(DbResourceUtil).GetField("mStrOemProductName", BindingFlags.NonPublic | BindingFlags.Static)
-                    .SetValue(null, string.Empty);
-            }
+            List<string> shown = Cuix.AnswerMessageBoxes(() => macro.PropCommandName = "");
+
+            Assert.Equal("Layer Control", layer.PropName);
+            Assert.Equal(new[] { "The command name cannot be empty. Enter a name." }, shown);
+            Assert.Equal("Line", macro.PropCommandName);
         }
 
         [Fact]
