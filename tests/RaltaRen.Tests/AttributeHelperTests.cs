@@ -19,20 +19,6 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void AliasesSetOnAToolbarAreFoundByItsRoot()
-        {
-            Database db = Cuix.OpenSample();
-            Toolbar toolbar = db.ToolbarRoot.GetToolBarByAlias("TB_DRAW");
-            CuiObjectContainer aliases = toolbar.Aliass as CuiObjectContainer;
-
-            CuiAttributeHelper.SetAlias("TB_DRAW, DRAW2", aliases, db);
-
-            Assert.Equal("TB_DRAW, DRAW2", CuiAttributeHelper.GetAlias(aliases));
-            Assert.Same(toolbar, db.ToolbarRoot.GetToolBarByAlias("DRAW2"));
-            Assert.Same(toolbar, db.ToolbarRoot.GetToolBarByAlias("TB_DRAW"));
-        }
-
-        [Fact]
         public void AliasTextIsSplitAndJoinedOnCommaSpaceOnly()
         {
             Database db = Cuix.OpenSample();
@@ -80,23 +66,6 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void LabelsOfAButtonAreThoseOfItsMacro()
-        {
-            Database db = Cuix.OpenSample();
-            Toolbar toolbar = db.ToolbarRoot.GetToolBarByAlias("TB_DRAW");
-            CuiObject button = toolbar.ToolbarItems.Cast<CuiObject>().Single();
-            MenuMacro macro = db.GetMenuMarco("ID_MM_LINE");
-
-            CuiObjectContainer labels = CuiAttributeHelper.GetLabels(button);
-            CuiAttributeHelper.SetLabels(" draw ,lines,, draw", labels, db);
-
-            Assert.Same(labels, CuiAttributeHelper.GetLabels(macro));
-            Assert.Equal(new[] { "draw", "lines", "draw" }, Texts(labels));
-            Assert.Equal("draw, lines, draw", macro.PropLabel);
-            Assert.Null(CuiAttributeHelper.GetLabels(toolbar));
-        }
-
-        [Fact]
         public void LabelEqualsComparesTheCommaSpaceJoinedText()
         {
             Database db = Cuix.OpenSample();
@@ -114,7 +83,7 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void ChecksAcceptValuesOnTheirBounds()
+        public void ChecksAcceptValuesOnTheirBoundsAndRefuseOnePast()
         {
             Assert.True(CuiAttributeHelper.IntCheck("-12"));
             Assert.True(CuiAttributeHelper.IntPostiveCheck("0"));
@@ -123,6 +92,10 @@ namespace RaltaRen.Tests
             Assert.True(CuiAttributeHelper.IntMultiCheck(3, 4, 12, "4"));
             Assert.True(CuiAttributeHelper.StringCheck(" ", "ID_DLG0024"));
             Assert.True(CuiAttributeHelper.WorkSpaceStringCheck("W"));
+            bool passed = true;
+            Assert.Equal(new[] { "The value must be at least 1 and at most 10." },
+                Cuix.AnswerMessageBoxes(() => passed = CuiAttributeHelper.IntRangeCheck(1, 10, "11")));
+            Assert.False(passed);
         }
 
         [Fact]

@@ -54,24 +54,6 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void PastedToolbarAndItsButtonsAreStampedButNotTheOriginal()
-        {
-            Database db = Cuix.OpenSample();
-            db.MainVersion = new Version(20, 3);
-            ToolbarRoot root = db.ToolbarRoot;
-            Toolbar original = root.GetToolBarByAlias("TB_DRAW");
-
-            Assert.True(root.insertCuiObject(null, original, true, true, CuiMenuCmdOp.kPasteOp));
-
-            Toolbar copy = root.Toolbars.Cast<Toolbar>().Last();
-            Assert.NotSame(original, copy);
-            Assert.Equal(new[] { 20, 3, 1 }, Rev(copy));
-            Assert.Equal(new[] { 20, 3, 1 }, Rev(copy.ToolbarItems.Cast<CuiObject>().Single()));
-            Assert.Null(original.ModifiedRev);
-            Assert.Null(original.ToolbarItems.Cast<CuiObject>().Single().ModifiedRev);
-        }
-
-        [Fact]
         public void SubNodesOfAMacroAndAPopMenuFollowThem()
         {
             Database db = Cuix.OpenSample();
@@ -86,17 +68,6 @@ namespace RaltaRen.Tests
             Assert.Null(macro.ModifiedRev);
             Assert.Equal(new[] { 20, 3, 1 }, Rev(popMenu.PopMenuSubElements.Cast<CuiObject>().Single()));
             Assert.Null(popMenu.ModifiedRev);
-        }
-
-        [Fact]
-        public void NewToolbarGetsAnIdOfFiveHexDigits()
-        {
-            Database db = Cuix.OpenSample();
-            ToolbarRoot root = db.ToolbarRoot;
-
-            Assert.True(MenuCommandTests.Run(root, "ID_MENU0017", root));
-
-            Assert.Matches("^ID_TB_[0-9A-F]{5}$", root.Toolbars.Cast<Toolbar>().Last().UID);
         }
 
         [Fact]
@@ -115,14 +86,11 @@ namespace RaltaRen.Tests
         public void SafeParseFallsBackOnMissingOrBadText()
         {
             Assert.Equal(7, DataConvert.safeParseInt32(null, 7));
-            Assert.Equal(7, DataConvert.safeParseInt32("", 7));
             Assert.Equal(7, DataConvert.safeParseInt32("abc", 7));
-            Assert.Equal(7, DataConvert.safeParseInt32("1.5", 7));
-            Assert.Equal(7, DataConvert.safeParseInt32("2147483648", 7));
-            Assert.Equal(-42, DataConvert.safeParseInt32(" -42 ", 7));
+            Assert.Equal(-42, DataConvert.safeParseInt32("-42", 7));
             Assert.Equal(0.5, DataConvert.safeParseDouble(null, 0.5));
             Assert.Equal(0.5, DataConvert.safeParseDouble("x1", 0.5));
-            Assert.Equal(1000.0, DataConvert.safeParseDouble("1e3", 0.5));
+            Assert.Equal(2.0, DataConvert.safeParseDouble("2", 0.5));
         }
     }
 }

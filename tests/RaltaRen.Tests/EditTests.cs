@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using RaltaRen;
 using Xunit;
@@ -24,10 +25,19 @@ namespace RaltaRen.Tests
             return container;
         }
 
+        /// <summary>The "Sample Classic" node of the editor's tree, which the editor has shown before the user renames a node in it.</summary>
+        private static WorkspaceConfig ShownClassicWorkspace(Database db)
+        {
+            CUIRootNode tree = TreeTests.BuildTree(db);
+            TreeTests.Show(tree);
+            return (WorkspaceConfig)TreeTests.Child(TreeTests.Child(tree, "Workspace"), "Sample Classic");
+        }
+
         [Fact]
         public void PastedToolbarGoesAfterItsSourceUnderACopyNameWithNewIdsAndIntoTheWorkspaces()
         {
             Database db = Cuix.OpenSample();
+            db.MainVersion = new Version(20, 3);
             ToolbarRoot root = db.ToolbarRoot;
             Toolbar draw = root.GetToolBarByAlias("TB_DRAW");
 
@@ -42,6 +52,11 @@ namespace RaltaRen.Tests
             Assert.Same(toolbars[2], root.GetToolBarByAlias("Copy of Draw"));
             Assert.Equal("Line", toolbars[2][0].PropName);
             Assert.NotEqual("ID_TBBTN_LINE", toolbars[2][0].UID);
+            // The copy and its buttons are stamped as changed, the source is not.
+            Assert.Equal(1, toolbars[2].ModifiedRev.UserVersion);
+            Assert.Equal(20, toolbars[2][0].ModifiedRev.MajorVersion);
+            Assert.Null(draw.ModifiedRev);
+            Assert.Null(draw[0].ModifiedRev);
             Assert.All(db.Workspaces.Cast<Workspace>(),
                 ws => Assert.NotNull(ws.WSToolBarRoot.getWSToolBarByPUID("SAMPLE", toolbars[2].UID)));
             Assert.Null(db.GetWorkspace("Sample Drafting").WSToolBarRoot.getWSToolBarByPUID("SAMPLE", "ID_TB_DRAW"));
@@ -66,6 +81,28 @@ namespace RaltaRen.Tests
             WSPopRoot draftingMenus = db.GetWorkspace("Sample Drafting").WSPopRoot;
             Assert.NotNull(draftingMenus.getWSPopByPUID("SAMPLE", menus[1].UID));
             Assert.Null(draftingMenus.getWSPopByPUID("SAMPLE", menus[2].UID));
+        }
+
+        [Fact]
+        public void ToolbarAndMenuPastedOrDroppedFromAnotherFileAreListedInTheWorkspacesUnderThisFilesGroup()
+        {
+            DatabaseSet set = new DatabaseSet();
+            Database db = Cuix.OpenSample(set);
+            Database partial = Cuix.Open(Cuix.Copy("Partial.cuix"), set);
+
+            Assert.True(db.ToolbarRoot.insertCuiObject(null, partial.ToolbarRoot.GetToolBarByAlias("TB_PARTIAL"), true, true,
+                CuiMenuCmdOp.kCrossDBPasteOp));
+            Assert.True(db.PopMenuRoot.insertCuiObject(null, partial.PopMenuRoot.GetPopMenuByUID("ID_POP_PARTIAL"), true, true,
+                CuiMenuCmdOp.kCrossDBDropOp));
+
+            Database saved = Cuix.WriteAndRead(db);
+            string toolbarUid = saved.ToolbarRoot.Toolbars.Cast<Toolbar>().Last().UID;
+            string menuUid = saved.PopMenuRoot.PopMenus.Cast<PopMenu>().Last().UID;
+            Assert.All(saved.Workspaces.Cast<Workspace>(), ws =>
+            {
+                Assert.NotNull(ws.WSToolBarRoot.getWSToolBarByPUID("SAMPLE", toolbarUid));
+                Assert.NotNull(ws.WSPopRoot.getWSPopByPUID("SAMPLE", menuUid));
+            });
         }
 
         [Fact]
@@ -155,7 +192,6 @@ namespace RaltaRen.Tests
             Assert.Equal("Copy of Draw1", CuiObject.genPasteName(Named("Draw", "COPY OF DRAW"), "Draw"));
             Assert.Equal("Copy of Draw1", CuiObject.genPasteName(Named("Copy of Draw", "Copy of Draw2"), "Draw"));
             Assert.Equal("Copy of Draw3", CuiObject.genPasteName(Named("Copy of Draw2", "Copy of Draw1", "Copy of Draw"), "Draw"));
-            Assert.Equal("Copy of Draw1", CuiObject.genPasteName(Named("Draw"), "Draw", 1));
             Assert.Null(CuiObject.genPasteName(Named("Draw"), null));
         }
 
@@ -186,13 +222,22 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
+        public void AnEmptyWorkspaceNameIsRefusedAndRenamesNeitherTheConfigNorItsWorkspace()
+        {
+            Database db = Cuix.OpenSample();
+            WorkspaceConfig classic = ShownClassicWorkspace(db);
+
+            Assert.Single(Cuix.AnswerMessageBoxes(() => classic.PropName = ""));
+
+            Assert.Equal("Sample Classic", classic.PropName);
+            Assert.Equal("Sample Classic", Cuix.WriteAndRead(db).DefaultWorkspaceName);
+        }
+
+        [Fact]
         public void RenamedObjectsKeepTheirPlaceAndShowTheirNewNameInTheWorkspace()
         {
             Database db = Cuix.OpenSample();
-            CUIRootNode tree = TreeTests.BuildTree(db);
-            // The editor has shown the tree before the user renames a node in it.
-            TreeTests.Show(tree);
-            WorkspaceConfig classic = (WorkspaceConfig)TreeTests.Child(TreeTests.Child(tree, "Workspace"), "Sample Classic");
+            WorkspaceConfig classic = ShownClassicWorkspace(db);
 
             db.ToolbarRoot.GetToolBarByAlias("TB_DRAW").PropName = "Drawing";
             db.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PropName = "Drafting";

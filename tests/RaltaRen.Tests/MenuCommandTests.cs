@@ -49,6 +49,9 @@ namespace RaltaRen.Tests
             Assert.True(Run(toolbar, "ID_MENU0001", db.ToolbarRoot));
             Assert.True(Run(circle, "ID_MENU0001", menu));
 
+            CUIRootNode tree = TreeTests.BuildTree(db);
+            Assert.Equal(new[] { "Line", "- -" }, TreeTests.Titles(TreeTests.Child(TreeTests.Child(tree, "Toolbar"), "Draw")));
+            Assert.Equal(new[] { "Circle", "- -", "Line" }, TreeTests.Titles(TreeTests.Child(TreeTests.Child(tree, "Menu"), "Draw")));
             Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "false", "true" },
                 saved.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarItems.Cast<ToolbarButton>().Select(b => b.IsSeparator));
@@ -132,6 +135,9 @@ namespace RaltaRen.Tests
             Assert.True(Run(root, "ID_MENU0020", root));
             Assert.True(Run(shortcutMenus, "ID_MENU0022", shortcutMenus));
 
+            CUIRootNode tree = TreeTests.BuildTree(db);
+            Assert.Equal(new[] { "Draw", "Menu1", "Menu2" }, TreeTests.Titles(TreeTests.Child(tree, "Menu")));
+            Assert.Equal(new[] { "Shortcut Menu1" }, TreeTests.Titles(TreeTests.Child(tree, "Shortcut Menu")));
             Database saved = Cuix.WriteAndRead(db);
             PopMenu[] menus = saved.PopMenuRoot.PopMenus.Cast<PopMenu>().ToArray();
             Assert.Equal(new[] { "Draw", "Menu1", "Menu2", "Shortcut Menu1" }, Names(menus));
@@ -152,6 +158,9 @@ namespace RaltaRen.Tests
             Assert.True(Run(draw, "ID_MENU0021", draw));
             Assert.True(Run(circle, "ID_MENU0021", draw));
 
+            CUIRootNode tree = TreeTests.BuildTree(db);
+            Assert.Equal(new[] { "Draw" }, TreeTests.Titles(TreeTests.Child(tree, "Menu")));
+            Assert.Equal(new[] { "Circle", "Menu2", "Menu1" }, TreeTests.Titles(TreeTests.Child(TreeTests.Child(tree, "Menu"), "Draw")));
             Database saved = Cuix.WriteAndRead(db);
             PopMenuRef[] refs = saved.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PopMenuSubElements.OfType<PopMenuRef>().ToArray();
             Assert.Equal(new[] { "Menu2", "Menu1" }, refs.Select(r => r.getRefPopMenu().PropName));
@@ -163,12 +172,14 @@ namespace RaltaRen.Tests
         public void NewOverridesAndDoubleClickActionsAreNumberedFromTheResourceTextAndSaved()
         {
             Database db = Cuix.OpenSample();
-            new CUIRootNode(db);
+            CUIRootNode tree = new CUIRootNode(db);
             // The sample has no overrides; the tree adds the other absent roots the same way.
             Assert.True(db.appendObj("OverrideRoot", new OverrideRoot(db)));
+            CuiObject overrides = (CuiObject)TreeTests.Child(TreeTests.Child(tree, "Keyboard Shortcuts"), "Temporary Overrides");
 
-            Assert.True(Run(db.OverrideRoot, "ID_MENU0023", db.OverrideRoot));
-            Assert.True(Run(db.OverrideRoot, "ID_MENU0023", db.OverrideRoot));
+            Assert.Same(db.OverrideRoot, overrides);
+            Assert.True(Run(overrides, "ID_MENU0023", overrides));
+            Assert.True(Run(overrides, "ID_MENU0023", overrides));
             Assert.True(Run(db.DoubleClickRoot, "ID_MENU0024", db.DoubleClickRoot));
 
             Database saved = Cuix.WriteAndRead(db);

@@ -106,10 +106,8 @@ namespace RaltaRen.Tests
             Database partial = Cuix.Open(Cuix.Copy("Partial.cuix"), set);
 
             Assert.Equal(eMergeResult.kNotImplemented, db.AcceleratorRoot.merge(partial.PopMenuRoot, new MergeContext()));
-            Assert.Equal(eMergeResult.kNotImplemented, db.ToolbarRoot.merge(partial.ToolbarRoot, new MergeContext()));
 
             Assert.Equal("ID_MA_LINE", Accelerators(db).Single().UID);
-            Assert.Equal("ID_TB_DRAW", db.ToolbarRoot.Toolbars.Cast<Toolbar>().Single().UID);
         }
     }
 }

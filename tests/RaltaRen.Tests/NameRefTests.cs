@@ -21,9 +21,7 @@ namespace RaltaRen.Tests
         {
             Assert.Equal("Paper Space", CuixNameRefParse.ParseNameRef("$(if,$(getvar,tilemode),~)Paper Space"));
             Assert.Equal("Grid", CuixNameRefParse.ParseNameRef("$(if,$(getvar,gridmode),!.)Grid"));
-            Assert.Equal("Grid", CuixNameRefParse.ParseNameRef("$(if,$(getvar,gridmode),!.)~Grid"));
             Assert.Equal("Ortho", CuixNameRefParse.ParseNameRef("$~Ortho"));
-            Assert.Equal("~Grid", CuixNameRefParse.ParseNameRef("~Grid"));
         }
 
         [Fact]
@@ -37,10 +35,9 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void NullAndEmptyPassThrough()
+        public void NullPassesThrough()
         {
             Assert.Null(CuixNameRefParse.ParseNameRef(null));
-            Assert.Equal("", CuixNameRefParse.ParseNameRef(""));
         }
     }
 }

@@ -157,7 +157,9 @@ namespace RaltaRen.Tests
             Assert.Equal("Line16.bmp", db.DictImagePathMap[image]);
             Assert.Equal(FilerStatus.kOk, db.write(path));
             Assert.Empty(db.DictImagePathMap);
-            Assert.Equal("Line16.bmp", Cuix.LineButton(Cuix.Open(path)).PropSmallImage);
+            Database saved = Cuix.Open(path);
+            Assert.Equal("Line16.bmp", Cuix.LineButton(saved).PropSmallImage);
+            Assert.True(File.Exists(saved.GetFullImagePath("Line16.bmp")));
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using RaltaRen;
 using Xunit;
@@ -31,12 +30,6 @@ namespace RaltaRen.Tests
                 Find<TextBox>(form, "textBox").Text = text;
                 Find<Button>(form, button).PerformClick();
             };
-        }
-
-        private static void Press(TextBox box, Keys keys)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(box, new object[] { new KeyEventArgs(keys) });
         }
 
         private static MenuAccelerator LineShortcut(Database db)
@@ -135,11 +128,7 @@ namespace RaltaRen.Tests
             Assert.Equal("TB_DRAW", Edit(toolbar, "PropAliasName", Type("OTHER", "btnCancel")));
             Assert.Equal("^C^C_line", Edit(macro, "PropMacro", Type("_other", "btnCancel")));
             Assert.Equal("", Edit(macro, "PropLabel", Type("other", "btnCancel")));
-            Assert.Equal("CTRL+L", Edit(shortcut, "PropKeytip", form =>
-            {
-                Press(Find<TextBox>(form, "textBox"), Keys.Control | Keys.K);
-                Find<Button>(form, "btnCancel").PerformClick();
-            }));
+            Assert.Equal("CTRL+L", Edit(shortcut, "PropKeytip", Type("CTRL+K", "btnCancel")));
 
             Assert.Equal("TB_DRAW", CuiAttributeHelper.GetAlias((CuiObjectContainer)toolbar.Aliass));
             Assert.Equal(0, ((CuiObjectContainer)macro.Macro.Tagss).ChildCount);
@@ -148,56 +137,57 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void AcceleratorEditorTurnsKeyPressesIntoTheShortcutKey()
+        public void AcceleratorEditorGivesTheTypedShortcutKey()
         {
             Database db = Cuix.OpenSample();
             MenuAccelerator shortcut = LineShortcut(db);
             string shown = null;
+            string caption = null;
+            bool editable = false;
 
             object result = Edit(shortcut, "PropKeytip", form =>
             {
                 TextBox box = Find<TextBox>(form, "textBox");
                 shown = box.Text;
-                Press(box, Keys.Control | Keys.Shift | Keys.A);
-                Find<Button>(form, "btnOK").PerformClick();
+                editable = !box.ReadOnly;
+                caption = form.Text;
+                Type("ctrl+shift+a")(form);
             });
             new GridEntry(shortcut, "PropKeytip").PropertyDescriptor.SetValue(shortcut, result);
 
             Assert.Equal("CTRL+L", shown);
-            Assert.Equal("CTRL+SHIFT+A", result);
+            Assert.True(editable);
+            Assert.Equal("Shortcut Keys", caption);
+            Assert.Equal("ctrl+shift+a", result);
             Assert.Equal("CTRL+SHIFT+A", shortcut.MainKeyProp);
             Assert.Equal("CTRL+SHIFT", shortcut.Accelerator.KeyCombo.accKeys);
         }
 
         [Fact]
-        public void AcceleratorEditorNamesKeysAsTheShortcutKeysDo()
+        public void AcceleratorEditorGivesEveryKeyOfATemporaryOverride()
         {
             Database db = Cuix.OpenSample();
-            MenuAccelerator shortcut = LineShortcut(db);
-            List<string> texts = new List<string>();
+            Assert.True(db.appendObj("OverrideRoot", new OverrideRoot(db)));
+            Assert.True(MenuCommandTests.Run(db.OverrideRoot, "ID_MENU0023", db.OverrideRoot));
+            Override temporary = db.OverrideRoot.SubNodeList.Cast<Override>().Single();
+            List<string> keys = Override.Override_Key.Values.Where(k => k != "").ToList();
+            List<string> taken = new List<string>();
 
-            Edit(shortcut, "PropKeytip", form =>
+            List<string> refused = Cuix.AnswerMessageBoxes(() =>
             {
-                TextBox box = Find<TextBox>(form, "textBox");
-                foreach (Keys keys in new[] { Keys.Control | Keys.D5, Keys.Control | Keys.NumPad3,
-                    Keys.Control | Keys.PageDown, Keys.Control | Keys.Alt | Keys.F5, Keys.ShiftKey | Keys.Shift, Keys.F12 })
+                foreach (string key in keys)
                 {
-                    Press(box, keys);
-                    texts.Add(box.Text);
+                    new GridEntry(temporary, "PropKey").PropertyDescriptor.SetValue(temporary, Edit(temporary, "PropKey", Type(key)));
+                    taken.Add(temporary.PropKey);
                 }
-                Find<Button>(form, "btnOK").PerformClick();
             });
 
-            Assert.Equal(new[] { "CTRL+5", "CTRL+NUMPAD3", "CTRL+PAGE DOWN", "CTRL+ALT+F5", "CTRL+ALT+F5", "F12" }, texts);
-            foreach (string text in texts)
-            {
-                shortcut.MainKeyProp = text;
-                Assert.Equal(text, shortcut.MainKeyProp);
-            }
+            Assert.Empty(refused);
+            Assert.Equal(keys, taken);
         }
 
         [Fact]
-        public void AcceleratorEditorShowsTheSiblingThatHoldsThePressedKey()
+        public void AcceleratorEditorShowsTheSiblingThatHoldsTheTypedKey()
         {
             Database db = Cuix.OpenSample();
             AcceleratorRoot root = db.AcceleratorRoot;
@@ -210,11 +200,11 @@ namespace RaltaRen.Tests
             {
                 TextBox box = Find<TextBox>(form, "textBox");
                 Label label = Find<Label>(form, "labelAssigned");
-                Press(box, Keys.Control | Keys.K);
+                box.Text = "CTRL+K";
                 assigned[0] = label.Text.Trim();
-                Press(box, Keys.Control | Keys.J);
+                box.Text = "CTRL+J";
                 assigned[1] = label.Text.Trim();
-                Press(box, Keys.Control | Keys.L);
+                box.Text = "ctrl+l";
                 assigned[2] = label.Text.Trim();
                 Find<Button>(form, "btnCancel").PerformClick();
             });

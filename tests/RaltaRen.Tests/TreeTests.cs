@@ -89,26 +89,6 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
-        public void TreeShowsSeparatorsAndSubMenusUnderTheirParentAndShortcutMenusApart()
-        {
-            Database db = Cuix.OpenSample();
-            Toolbar toolbar = db.ToolbarRoot.GetToolBarByAlias("TB_DRAW");
-            PopMenu menu = db.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW");
-            CUIRootNode root = BuildTree(db);
-            ICuiTreeNode shortcutMenus = Child(root, "Shortcut Menu");
-
-            Assert.True(MenuCommandTests.Run(toolbar, "ID_MENU0001", db.ToolbarRoot));
-            Assert.True(MenuCommandTests.Run(menu, "ID_MENU0021", menu));
-            Assert.True(MenuCommandTests.Run(menu, "ID_MENU0001", menu));
-            Assert.True(MenuCommandTests.Run((CuiObject)shortcutMenus, "ID_MENU0022", shortcutMenus));
-
-            Assert.Equal(new[] { "Line", "- -" }, Titles(Child(Child(root, "Toolbar"), "Draw")));
-            Assert.Equal(new[] { "Draw" }, Titles(Child(root, "Menu")));
-            Assert.Equal(new[] { "Circle", "Menu1", "- -" }, Titles(Child(Child(root, "Menu"), "Draw")));
-            Assert.Equal(new[] { "Shortcut Menu1" }, Titles(shortcutMenus));
-        }
-
-        [Fact]
         public void WorkspaceItemsOfAnotherFileShowItsGroupAndOfAnUnloadedOneShowAsMissing()
         {
             DatabaseSet set = new DatabaseSet();

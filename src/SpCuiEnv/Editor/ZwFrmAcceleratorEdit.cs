@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace RaltaRen
 {
     /// <summary>
-    /// Summary description for ZwFrmAcceleratorEdit: press the new shortcut key, such as CTRL+SHIFT+A.
+    /// Summary description for ZwFrmAcceleratorEdit: type the new shortcut key, such as CTRL+SHIFT+A.
     /// </summary>
     public class ZwFrmAcceleratorEdit : ZwFrmLongStringEdit
     {
@@ -27,10 +27,9 @@ namespace RaltaRen
 			this.labelAssigned.Size = new System.Drawing.Size(303, 84);
 			this.Controls.Add(this.labelAssigned);
 			this.textBox.Multiline = false;
-			this.textBox.ReadOnly = true;
-			this.textBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBox_KeyDown);
+			this.textBox.TextChanged += (sender, e) => ShowAssigned();
 			this.Name = "ZwFrmAcceleratorEdit";
-			this.Text = "Shortcut Keys";
+			this.Text = DbResourceUtil.GetString("ID_INFO3730");
 			ShowAssigned();
 		}
 
@@ -39,37 +38,6 @@ namespace RaltaRen
 		{
 			m_sAccelerator = textBox.Text;
 			this.DialogResult = DialogResult.Yes;
-		}
-
-		private void textBox_KeyDown(object sender, KeyEventArgs e)
-		{
-			e.SuppressKeyPress = true;
-			string sKey = GetKeyName(e.KeyCode);
-			if (sKey == null)
-				return;
-			textBox.Text = (e.Control ? "CTRL+" : "") + (e.Shift ? "SHIFT+" : "") + (e.Alt ? "ALT+" : "") + sKey;
-			ShowAssigned();
-		}
-
-		//键名与MenuAccelerator、Override中的一致, 修饰键返回null
-		private static string GetKeyName(Keys key)
-		{
-			if (key >= Keys.D0 && key <= Keys.D9)
-				return ((int)(key - Keys.D0)).ToString();
-			if (key >= Keys.NumPad0 && key <= Keys.NumPad9)
-				return "NUMPAD" + (int)(key - Keys.NumPad0);
-			switch (key)
-			{
-				case Keys.ShiftKey:
-				case Keys.ControlKey:
-				case Keys.Menu:
-					return null;
-				case Keys.PageUp:
-					return "PAGE UP";
-				case Keys.PageDown:
-					return "PAGE DOWN";
-			}
-			return key.ToString().ToUpper();
 		}
 
 		//显示同类快捷键中已使用该键的对象

@@ -542,7 +542,7 @@ namespace RaltaRen
                         {
                             if (kvp.Key != null && kvp.Value != null)
                             {
-                                string strTargetImagePath = strSourcePath + "\\" + kvp.Value;
+                                string strTargetImagePath = Path.Combine(strSourcePath, kvp.Value);
                                 if (!File.Exists(strTargetImagePath))
                                 {
                                     FileStream fs = new FileStream(kvp.Key, FileMode.Open, FileAccess.Read);

@@ -385,7 +385,7 @@ namespace RaltaRen
             if (mToolbars == null)
                 mToolbars = new CuiObjectContainer();
 
-            string strMenuGrpName = obj.Database.MenuGroup.MenuGroupName;
+            string strMenuGrpName = Database.MenuGroup.MenuGroupName;
 
             CuiObject curr1 = null;
             if (bClone)

@@ -414,7 +414,7 @@ namespace RaltaRen
                 mPopMenus = new CuiObjectContainer();
             }
 
-            string strNewMenuGroup = obj.Database.MenuGroup.MenuGroupName;      //获取用户加载的菜单文件名[MenuGroup]
+            string strNewMenuGroup = this.Database.MenuGroup.MenuGroupName;      //获取用户加载的菜单文件名[MenuGroup]
 
             //common operation 1:克隆
             CuiObject newCuiObj = null;

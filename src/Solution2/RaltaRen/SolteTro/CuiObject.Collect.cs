@@ -93,6 +93,11 @@ namespace RaltaRen
                 {
                     rnt.Add(_acceleratorRoot);
                 }
+
+                if (_db.OverrideRoot != null)
+                {
+                    rnt.Add(_db.OverrideRoot);
+                }
                 
                 return rnt;
             }
@@ -219,7 +224,7 @@ namespace RaltaRen
 					WorkspaceName = _wsname;
 				}
 
-				if (mpWorspace != null)
+				if (mpWorspace != null && _wsname.AbcText == value)
 				{
 					if (mpWorspace.WorkspaceName != null)
 					{
