@@ -203,7 +203,7 @@ namespace RaltaRen
             if (!Database.Equals(toolbarflyour.Database))
             {
                 string cTargetAliasProfix = toolbarflyour.Database.MenuGroupName + ".";
-                if (toolbarflyour.pTargetAlias.Length >= cTargetAliasProfix.Length)
+                if (toolbarflyour.pTargetAlias != null && toolbarflyour.pTargetAlias.Length >= cTargetAliasProfix.Length)
                 {
                     string tempTargetAliasProfix = toolbarflyour.pTargetAlias.Substring(0, cTargetAliasProfix.Length);
                     if (string.Compare(cTargetAliasProfix, tempTargetAliasProfix, true,CultureInfo.InvariantCulture) == 0)
@@ -656,7 +656,8 @@ namespace RaltaRen
             ToolbarRoot toolBarRoot = db.ToolbarRoot;
             if (toolBarRoot == null) return false;
 
-            Toolbar TB = toolBarRoot.GetToolBarByAlias(pTargetAlias);
+            GetToolBar();//使用前获取
+            Toolbar TB = mToolBar;
             if (TB == null) return false;
 
             return TB.insertCuiObject(objRef, obj, bClone, bForward,CuiMenuCmdOp.kNewOp);
@@ -675,7 +676,8 @@ namespace RaltaRen
             ToolbarRoot toolBarRoot = db.ToolbarRoot;
             if (toolBarRoot == null) return false;
 
-            Toolbar TB = toolBarRoot.GetToolBarByAlias(pTargetAlias);
+            GetToolBar();//使用前获取
+            Toolbar TB = mToolBar;
             if (TB == null) return false;
 
             return TB.removeCuiObject(removeObj);
