@@ -45,6 +45,7 @@ namespace RaltaRen
                         name = new Name(Database);
                         name.init();
                         name.AbcText = value;
+                        mPopMenu.PopMenuName = name;
                     }
                 }
             }
