@@ -333,7 +333,8 @@ namespace RaltaRen
             if (cuiObj.Name == "Accelerator")
             {
                 Accelerator aCc = cuiObj as Accelerator;
-                ret = this.KeyCombo.merge(aCc.KeyCombo, mctx);
+                if (this.KeyCombo != null && aCc.KeyCombo != null)
+                    ret = this.KeyCombo.merge(aCc.KeyCombo, mctx);
             }
             return ret;
         }
