@@ -134,7 +134,7 @@ namespace RaltaRen
                 }
                 else
                 {
-                    return (tabletMenuItems == null ? 0 : tabletMenuItems.ChildCount) + (objCtn == null ? 0 : objCtn.ChildCount);
+                    return tabletMenuItems == null ? 0 : tabletMenuItems.ChildCount;
                 }
             }
         }
