@@ -554,6 +554,8 @@ namespace RaltaRen
 
             if (this.mAliass != null)
             {
+                if (pm.mAliass == null && this.mAliass.ChildCount > 0)
+                    return false;
                 if (pm.mAliass != null)
                 {
                     if (this.mAliass.ChildCount != pm.mAliass.ChildCount)
