@@ -694,7 +694,8 @@ namespace RaltaRen
         }
         public override string getAttributeValue(string attName)
         {
-            return mAttDict[attName];
+            string attValue;
+            return mAttDict.TryGetValue(attName, out attValue) ? attValue : null;
         }
         public override void setAttributeValue(string attName, string attValue)
         {
