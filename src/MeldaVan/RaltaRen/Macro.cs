@@ -212,9 +212,21 @@ namespace RaltaRen {
             if (ToolTip != null && !ToolTip.compare(macro.ToolTip) || ToolTip == null && macro.ToolTip != null)
                 return false;
 
-            if (macro.mTagss != null) return false;
+            var tags = tagList(mTagss);
+            var srcTags = tagList(macro.mTagss);
+            if (tags.Count != srcTags.Count) return false;
+            for (int i = 0; i < tags.Count; i++) {
+                if (tags[i] == null ? srcTags[i] != null : !tags[i].compare(srcTags[i])) return false;
+            }
 
             return true;
+        }
+
+        private static List<CuiObject> tagList(CuiObjectContainer container) {
+            var list = new List<CuiObject>();
+            if (container != null)
+                foreach (CuiObject obj in container) list.Add(obj);
+            return list;
         }
 
         public override bool copyFrom(CuiObject cuiObjSrc, bool bCopySubNode = true) {
