@@ -99,6 +99,21 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
+        public void OverrideMergeIntoARootWithoutOverridesLeavesItEmpty()
+        {
+            DatabaseSet set = new DatabaseSet();
+            Database db = Cuix.OpenSample(set);
+            Database partial = Cuix.Open(Cuix.Copy("Partial.cuix"), set);
+            Assert.True(db.appendObj("OverrideRoot", new OverrideRoot(db)));
+            Assert.True(partial.appendObj("OverrideRoot", new OverrideRoot(partial)));
+            Assert.True(MenuCommandTests.Run(partial.OverrideRoot, "ID_MENU0023", partial.OverrideRoot));
+
+            Assert.Equal(eMergeResult.kNotSupportMerge, db.OverrideRoot.merge(partial.OverrideRoot, new MergeContext()));
+
+            Assert.Null(db.OverrideRoot.Overrides);
+        }
+
+        [Fact]
         public void MergeOfAnotherKindOfRootChangesNothing()
         {
             DatabaseSet set = new DatabaseSet();

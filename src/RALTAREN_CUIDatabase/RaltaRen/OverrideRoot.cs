@@ -371,7 +371,7 @@ namespace RaltaRen
             if (cuiObj.Name == "OverrideRoot")
             {
                 OverrideRoot destOverride = cuiObj as OverrideRoot;
-                if (destOverride.Overrides == null)
+                if (destOverride.Overrides == null || this.Overrides == null)
                     return eRes;
 
                 foreach (CuiObject destInter in destOverride.Overrides)
