@@ -310,6 +310,15 @@ namespace RaltaRen
                         }
                         mRibboFoldPanelSubElements.add(newRDB);
                         break;
+                    case "RibbonSplitButton":
+                        RibbonSplitButton newRSB = new RibbonSplitButton(this.Database);
+                        newRSB.read(filer, cc);
+                        if (mRibboFoldPanelSubElements == null)
+                        {
+                            mRibboFoldPanelSubElements = new CuiObjectContainer();
+                        }
+                        mRibboFoldPanelSubElements.add(newRSB);
+                        break;
                     case "RibbonToggleButton":
                         RibbonToggleButton newRTB = new RibbonToggleButton(this.Database);
                         newRTB.read(filer, cc);
