@@ -149,7 +149,8 @@ namespace RaltaRen
             //1.创建并添加当前节点
             Node node = filer.createAndAddNode("ScreenMenu", false);
             //2.设置属性
-            node.setAttribute("StartLine", null, StartLine.ToString());
+            if (StartLine != null)
+                node.setAttribute("StartLine", null, StartLine.ToString());
             node.setAttribute("UID", null, UID.ToString());
             //3.设置当前节点进行读取子节点
             filer.CurrentNode = node;
@@ -163,7 +164,7 @@ namespace RaltaRen
                 mModifiedRev.write(filer);
             }
             //写入别名对象
-            foreach(CuiObject cuiObj in mAliass)
+            foreach(CuiObject cuiObj in Aliass)
             {
                 if (cuiObj == null)
                 {
@@ -182,7 +183,7 @@ namespace RaltaRen
                 mDescription.write(filer);
             }
             //屏幕菜单项
-            foreach (CuiObject cuiObj in mScreenMenuItems)
+            foreach (CuiObject cuiObj in mScreenMenuItems ?? new CuiObjectContainer())
             {
                 if (cuiObj == null)
                 {
