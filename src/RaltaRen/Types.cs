@@ -91,6 +91,7 @@ namespace RaltaRen
             filer.CurrentNode = node;
 
             FilerStatus _status = FilerStatus.kOk;
+            if (mDefaults != null)
             foreach (CuiObject cuiObj in mDefaults)
             {
                 if (cuiObj == null)
