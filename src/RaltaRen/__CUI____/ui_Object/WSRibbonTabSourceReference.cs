@@ -239,7 +239,7 @@ namespace RaltaRen
                                 RibbonPanelSourceReference rPSRer = r as RibbonPanelSourceReference;
                                 if (rPSRer != null)
                                 {
-                                    RibbonPanelSource rPS = this.Database.GetRibbonPanelSource(rPSRer.PanelId);
+                                    RibbonPanelSource rPS = this.Database.DatabaseSetContext.getDatabaseByName(this.MenuGroup).GetRibbonPanelSource(rPSRer.PanelId);
                                     if (rPS != null)
                                     {
                                         if (rPS.PanelName != null)
