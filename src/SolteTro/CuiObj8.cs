@@ -470,7 +470,7 @@ namespace RaltaRen
             // TooltipTitle
             Node current = filer.CurrentNode;
             // Get Attribute
-            this.xlate = bool.Parse(current.getAttribute("xlate", null));
+            this.xlate = bool.Parse(current.getAttribute("xlate", true.ToString().ToLower()));
             this.UID = current.getAttribute("UID", null);
             this.mValue = current.Content;
             
