@@ -760,6 +760,7 @@ namespace RaltaRen
             {
                 RibbonRow pRow = parameter as RibbonRow;
                 RibbonRowPanel rRowpanel = new RibbonRowPanel(DbObj.Database);
+                rRowpanel.init();
                 if (pRow.insertCuiObject(DbObj, rRowpanel, false, true, CuiMenuCmdOp.kNewOp))
                 {
                     return pRow.removeCuiObject(DbObj);
@@ -791,6 +792,7 @@ namespace RaltaRen
             {
                 RibbonRow pRow = parameter as RibbonRow;
                 RibbonFoldPanel rOldPanel = new RibbonFoldPanel(DbObj.Database);
+                rOldPanel.init();
                 if (pRow.insertCuiObject(DbObj, rOldPanel, false, true, CuiMenuCmdOp.kNewOp))
                 {
                     return pRow.removeCuiObject(DbObj);
