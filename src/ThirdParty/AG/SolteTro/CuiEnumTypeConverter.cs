@@ -87,8 +87,12 @@ namespace RaltaRen
 
     public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
     {
-      if (mConvertDict == null || mConvertDict.Count <= 0)
+      if (mConvertDict == null || mConvertDict.Count <= 0 || (context != null && context.PropertyDescriptor != null && context.Instance is CuiObject))
       {
+        if (mConvertDict != null)
+        {
+          mConvertDict.Clear();
+        }
         LoadDic(context);
       }
       StandardValuesCollection pValues = new StandardValuesCollection(mConvertDict.Keys);
