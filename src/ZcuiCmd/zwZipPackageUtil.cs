@@ -61,7 +61,8 @@ namespace ZwCuixTools
                                             oZipPart = package.GetPart(uriOpcToZipPart);
 
                                             //create the directory if it doesn't exist
-                                            ExtractPart(oZipPart, targetDirectory);
+                                            if (!ExtractPart(oZipPart, targetDirectory))
+                                                return false;
                                         }
                                     }
                                 }
