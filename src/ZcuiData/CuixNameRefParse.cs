@@ -49,7 +49,7 @@ namespace RaltaRen
             }
 
             int k = sTmpRef.IndexOf("(");
-            if (k > 0)
+            if (k >= 0)
             {
                 string sTemp = sTmpRef.Substring(0, k);
                 int m = sTmpRef.IndexOf(")");

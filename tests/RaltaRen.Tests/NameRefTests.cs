@@ -30,7 +30,7 @@ namespace RaltaRen.Tests
             Assert.Equal("Line", CuixNameRefParse.ParseNameRef("Line(&L)"));
             Assert.Equal("Save As...", CuixNameRefParse.ParseNameRef("Save As(&A)..."));
             Assert.Equal("Grid", CuixNameRefParse.ParseNameRef("$(if,$(getvar,gridmode),!.)Grid(&G)"));
-            Assert.Equal("(dlg_1)dlg_1_control_1", CuixNameRefParse.ParseNameRef("(dlg_1)dlg_1_control_1"));
+            Assert.Equal("dlg_1_control_1", CuixNameRefParse.ParseNameRef("(dlg_1)dlg_1_control_1"));
             Assert.Equal("Line(&L", CuixNameRefParse.ParseNameRef("Line(&L"));
         }
 
