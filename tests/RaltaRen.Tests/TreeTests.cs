@@ -128,6 +128,18 @@ namespace RaltaRen.Tests
         }
 
         [Fact]
+        public void TabSelectorShowsTheOneTabItNamesAndNoneOnceItNamesNone()
+        {
+            RibbonTabSelector selector = new RibbonTabSelector(Cuix.OpenSample()) { Tabs = "ID_TAB_HOME" };
+
+            Assert.True(selector.HasSubNode);
+            Assert.Equal(selector.SubNodeList.Count, selector.SubNodeCount);
+            selector.Tabs = "";
+            Assert.False(selector.HasSubNode);
+            Assert.Equal(0, selector.SubNodeCount);
+        }
+
+        [Fact]
         public void RootsTheTreeAddsToTheFileAreSavedAndShowTheSameWhenReadBack()
         {
             Database db = Cuix.OpenSample();

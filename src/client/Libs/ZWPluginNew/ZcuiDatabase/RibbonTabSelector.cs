@@ -24,8 +24,8 @@ namespace RaltaRen
 	        {
                 if (mTabs == null) return false;
                 List<ICuiTreeNode> Nodelist = new List<ICuiTreeNode>();                
-                string[] tabList = mTabs.Split(new[] { ';' });                
-                if (tabList.Length > 1) return true;
+                string[] tabList = mTabs.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);                
+                if (tabList.Length > 0) return true;
                 return false;
 	        }
         }
@@ -36,8 +36,8 @@ namespace RaltaRen
 	        {
                 if (mTabs == null) return 0;
                 List<ICuiTreeNode> Nodelist = new List<ICuiTreeNode>();
-                string[] tabList = mTabs.Split(new[] { ';' });
-                if(tabList.Length > 1)return tabList.Length;
+                string[] tabList = mTabs.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                if(tabList.Length > 0)return tabList.Length;
                 return 0;
 	        }
         }
@@ -48,7 +48,7 @@ namespace RaltaRen
             { 
                 if (mTabs == null) return null;
                 List<ICuiTreeNode> Nodelist = new List<ICuiTreeNode>();
-                string[] tabList = mTabs.Split(new[] { ';' });
+                string[] tabList = mTabs.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 if (tabList != null && tabList.Length > 0)
                 {
                     Database db = this.Database;
