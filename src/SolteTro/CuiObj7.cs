@@ -221,7 +221,7 @@ namespace RaltaRen
             // NameRef
             Node current = filer.CurrentNode;
             this.UID = current.getAttribute("UID", null);
-            this.xlate = bool.Parse(current.getAttribute("xlate", null));
+            this.xlate = bool.Parse(current.getAttribute("xlate", "true"));
             this.mValue = current.Content;
 
             // Return the Status.

@@ -71,6 +71,8 @@ namespace RaltaRen.Tests
             {
                 File.Delete(Path.Combine(folder, "Header.cui"));
                 File.WriteAllText(Path.Combine(folder, "MenuGroup.cui"), "<MenuGroup Name=\"SAMPLE\"><MacroGroup");
+                string popMenus = Path.Combine(folder, "PopMenuRoot.cui");
+                File.WriteAllText(popMenus, File.ReadAllText(popMenus).Replace(" xlate=\"true\">Circle", ">Circle"));
             });
             Database db = new Database(new DatabaseSet(), true);
 
@@ -79,6 +81,9 @@ namespace RaltaRen.Tests
             Assert.Null(db.Header);
             Assert.Null(db.MenuGroup);
             Assert.Equal("Draw", db.ToolbarRoot.GetToolBarByAlias("TB_DRAW").ToolbarName.AbcText);
+            NameRef circle = db.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PopMenuSubElements.Cast<PopMenuItem>().Single().NameRef;
+            Assert.Equal("Circle", circle.AbcText);
+            Assert.True(circle.xlate);
         }
 
         [Fact]
