@@ -132,9 +132,7 @@ namespace RaltaRen.Tests
             palette.init();
             palette.CommandName = command;
             GridEntry entry = new GridEntry(palette, "AttOrientation");
-            // A converter of its own: the property's shared one keeps the list of the first object it served.
-            TypeConverter converter =
-                (TypeConverter)Activator.CreateInstance(entry.PropertyDescriptor.Converter.GetType());
+            TypeConverter converter = entry.PropertyDescriptor.Converter;
             return converter.GetStandardValues(entry).Cast<object>()
                 .Select(v => converter.ConvertToString(entry, v)).ToArray();
         }
