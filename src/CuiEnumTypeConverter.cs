@@ -89,10 +89,7 @@ namespace RaltaRen
     {
       if (mConvertDict == null || mConvertDict.Count <= 0 || (context != null && context.PropertyDescriptor != null && context.Instance is CuiObject))
       {
-        if (mConvertDict != null)
-        {
-          mConvertDict.Clear();
-        }
+        mConvertDict.Clear();
         LoadDic(context);
       }
       StandardValuesCollection pValues = new StandardValuesCollection(mConvertDict.Keys);

@@ -212,21 +212,13 @@ namespace RaltaRen {
             if (ToolTip != null && !ToolTip.compare(macro.ToolTip) || ToolTip == null && macro.ToolTip != null)
                 return false;
 
-            var tags = tagList(mTagss);
-            var srcTags = tagList(macro.mTagss);
-            if (tags.Count != srcTags.Count) return false;
-            for (int i = 0; i < tags.Count; i++) {
-                if (tags[i] == null ? srcTags[i] != null : !tags[i].compare(srcTags[i])) return false;
+            int tagCount = mTagss == null ? 0 : mTagss.ChildCount;
+            if (tagCount != (macro.mTagss == null ? 0 : macro.mTagss.ChildCount)) return false;
+            for (int i = 0; i < tagCount; i++) {
+                if (mTagss[i] == null ? macro.mTagss[i] != null : !mTagss[i].compare(macro.mTagss[i])) return false;
             }
 
             return true;
-        }
-
-        private static List<CuiObject> tagList(CuiObjectContainer container) {
-            var list = new List<CuiObject>();
-            if (container != null)
-                foreach (CuiObject obj in container) list.Add(obj);
-            return list;
         }
 
         public override bool copyFrom(CuiObject cuiObjSrc, bool bCopySubNode = true) {
