@@ -660,7 +660,7 @@ namespace RaltaRen
             Toolbar TB = mToolBar;
             if (TB == null) return false;
 
-            return TB.insertCuiObject(objRef, obj, bClone, bForward,CuiMenuCmdOp.kNewOp);
+            return TB.insertCuiObject(objRef, obj, bClone, bForward, menuCmdOp);
         }
 
         public override bool removeCuiObject(CuiObject obj)

@@ -146,6 +146,13 @@ namespace RaltaRen.Tests
             PopMenuItem[] items = saved.PopMenuRoot.GetPopMenuByUID("ID_POP_DRAW").PopMenuSubElements.Cast<PopMenuItem>().ToArray();
             Assert.Equal(new[] { "Circle", "Line" }, items.Select(i => i.PropName));
             Assert.Equal("ID_MM_LINE", items[1].MenuItem.MacroRef.MenuMacroID);
+
+            // What is dropped on a flyout goes into the toolbar it opens, as a copy of an item of another toolbar.
+            Assert.True(MenuCommandTests.Run(toolbar, "ID_MENU0019", db.ToolbarRoot));
+            ToolbarFlyout flyout = toolbar.ToolbarItems.OfType<ToolbarFlyout>().Single();
+            Assert.True(flyout.insertCuiObject(null, line, false, true, CuiMenuCmdOp.kDropOp));
+            Assert.NotSame(line, db.ToolbarRoot.GetToolBarByAlias(flyout.pTargetAlias).ToolbarItems.Cast<CuiObject>().Single());
+            Assert.Same(line, toolbar[0]);
         }
 
         [Fact]
