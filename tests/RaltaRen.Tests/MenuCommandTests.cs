@@ -181,9 +181,17 @@ namespace RaltaRen.Tests
             Assert.True(Run(overrides, "ID_MENU0023", overrides));
             Assert.True(Run(overrides, "ID_MENU0023", overrides));
             Assert.True(Run(db.DoubleClickRoot, "ID_MENU0024", db.DoubleClickRoot));
+            // An override read from a file runs macros of the group when its key goes down and up.
+            Override first = db.OverrideRoot.Overrides.Cast<Override>().First();
+            first.OverrideItemDown.MenuItem.MacroRef.MenuMacroID = "ID_MM_LINE";
+            first.OverrideItemUp.MenuItem.MacroRef.MenuMacroID = "ID_MM_CIRCLE";
+            first.PropMacro1 = "^C^C_line ";
+            first.PropMacro2 = "^C^C_circle ";
 
             Database saved = Cuix.WriteAndRead(db);
             Assert.Equal(new[] { "Temporary Override1", "Temporary Override2" }, Names(saved.OverrideRoot.Overrides));
+            Override read = saved.OverrideRoot.Overrides.Cast<Override>().First();
+            Assert.Equal(new[] { "^C^C_line ", "^C^C_circle " }, new[] { read.PropMacro1, read.PropMacro2 });
             Assert.Equal(new[] { "Double Click Action1" }, Names(saved.DoubleClickRoot.DoubleClickActions));
         }
 

@@ -98,15 +98,15 @@ namespace RaltaRen
         {
             get
             {
-                if (mMenuMarco == null)
+                if (mOverrideItemDown == null || mOverrideItemDown.MenuItem == null)
                     return null;
-                return mMenuMarco.PropMacro;
+                return mOverrideItemDown.MenuItem.PropMacro;
             }
             set
             {
-                if (mMenuMarco == null)
+                if (mOverrideItemDown == null || mOverrideItemDown.MenuItem == null)
                     return;
-                mMenuMarco.PropMacro = value;
+                mOverrideItemDown.MenuItem.PropMacro = value;
             }
         }
 
@@ -118,15 +118,15 @@ namespace RaltaRen
         {
             get
             {
-                if (mMenuMarco == null)
+                if (mOverrideItemUp == null || mOverrideItemUp.MenuItem == null)
                     return null;
-                return mMenuMarco.PropMacro;
+                return mOverrideItemUp.MenuItem.PropMacro;
             }
             set
             {
-                if (mMenuMarco == null)
+                if (mOverrideItemUp == null || mOverrideItemUp.MenuItem == null)
                     return;
-                mMenuMarco.PropMacro = value;
+                mOverrideItemUp.MenuItem.PropMacro = value;
             }
         }
 
