@@ -262,6 +262,10 @@ namespace ZwCuixTools
                     {
                         Director(item.FullName, lstFiles);
                     }
+                    else if (string.Compare(di.Name, @"_rels", true, CultureInfo.InvariantCulture) != 0)//包的关系由打包重新生成
+                    {
+                        lstFiles.Add(item.FullName);
+                    }
                 }
             }
         }

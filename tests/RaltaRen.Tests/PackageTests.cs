@@ -35,11 +35,15 @@ namespace RaltaRen.Tests
 
             Assert.True(Database.UnCompress(Cuix.Copy("Sample.cuix"), folder));
             Assert.Contains("MenuGroup.cui", FileNames(folder));
+            NewImage(Directory.CreateDirectory(Path.Combine(folder, "Images")).FullName, "Line16.bmp", ImageFormat.Bmp);
             Assert.True(Database.Compress(folder, path));
 
             Database db = Cuix.Open(path);
             Assert.Equal("SAMPLE", db.MenuGroupName);
             Assert.NotNull(db.ToolbarRoot.GetToolBarByAlias("TB_DRAW"));
+            // A file of a sub-folder is packed by its name; the package's own relationships are made anew.
+            Assert.Contains("Line16.bmp", FileNames(db.CuixTempPath));
+            Assert.DoesNotContain(".rels", FileNames(db.CuixTempPath));
         }
 
         [Fact]
